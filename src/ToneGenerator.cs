@@ -1,0 +1,113 @@
+using System;
+
+using NAudio;
+using NAudio.Wave;
+using Text;
+
+namespace App.Choices {
+    /// <summary>
+    /// Streams 16-bit mono at 48000 Hz; each Read converts the voice's float output to shorts.
+    /// </summary>
+    internal class ToneGenerator : WaveProvider16 {
+        bool isPlaying = false;
+        WaveOutEvent player = null;
+
+
+        public SampleVoice synth = new SampleVoice();
+
+        double a1 = 440d;//A4 quasi auch
+        /// <summary>
+        /// Indexed by (int)Month, so the enum must have exactly these twelve entries in this order;
+        /// index 9 is 440 Hz.
+        /// </summary>
+        double[] pitchtable = new double[] { 523.25, 554.37, 587.33, 622.25, 659.25, 698.46, 739.99, 783.99, 830.61, 440d, 466.16, 493.88 };
+        Month wZ = Month.eulerC;
+
+        double act = 0;
+        bool secAudible = false;
+
+        public ToneGenerator() { 
+            Logger.Log(StringTable.GetString0());
+        }
+
+        public override int Read(short[] buffer, int offset, int sampleCount) {
+            float[] samples = new float[sampleCount];
+
+            synth.RenderBlock(ref samples, sampleCount);
+            for (int i = 0; i < sampleCount; i++) {
+                float sample = samples[i];
+                if (Vibrato) {
+
+                    // Scales the voice down so the added tone still fits; unscaled, sample plus up
+                    // to about 0.25 could pass 1.0 and wrap on the short cast.
+                    sample /= 1.66f;
+
+                    // Phase step per sample at 48000 Hz, e.g. 440 Hz gives about 0.0576 rad,
+                    // wrapped back into 0..2π.
+                    act += a1 * 2d * Math.PI / 48000;
+                    if (act >= 2d * Math.PI) {
+                        act -= 2d * Math.PI;
+                    }
+                    double xsinx = Math.Sin(act);
+                    // Adds a ramp of phase/12, up to about 0.52, so the tone is a sine plus a
+                    // sawtooth, then divided by 8.
+                    xsinx = xsinx + act / 12;
+                    xsinx = xsinx / 8;
+
+                    sample = sample + (float)xsinx;
+
+                }
+
+                sample *= 32767f;
+                // No clamping: values beyond ±1.0 overflow the short cast instead of clipping.
+                buffer[i] = (short)sample;
+            }
+            return sampleCount;
+        }
+        public bool IsPlaying {
+            get { return isPlaying; }
+        }
+
+
+        //Starter und Stopper
+        public void Start() {
+            int rate = 48000;
+            int channels = 1;
+            // Format must be set before Init, which reads it from this provider.
+            SetWaveFormat(rate, channels);
+            player = new WaveOutEvent();
+            player.DesiredLatency = 100;
+            player.NumberOfBuffers = 8;
+            player.Init(this);
+            player.Play();
+            isPlaying = true;
+        }
+        /// <summary>
+        /// Safe to call twice; only the first call stops the player.
+        /// </summary>
+        public void Stop() {
+            if (!isPlaying) {
+                return;
+            }
+            player.Stop();
+            isPlaying = false;
+        }
+
+
+
+        public Month CurrentNote {
+            get { return wZ; }
+            set {
+                wZ = value;
+                // Changing the note retunes a1 at once, while the running phase is kept.
+                a1 = pitchtable[(int)wZ];
+            }
+        }
+
+
+        public bool Vibrato {
+            get { return secAudible; }
+            set { secAudible = value; }
+        }
+    }
+}
