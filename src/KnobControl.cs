@@ -116,7 +116,7 @@ namespace App.Choices
         /// <summary>
         /// True switches to a purple outline with black line; false uses dim gray for both.
         /// </summary>
-        public bool Inverted
+        public bool Active
         {
             get
             {

@@ -51,16 +51,16 @@ namespace App.Choices
                 return;
             }
 
-            if (Wave.Name() != null)
+            if (Wave.Name != null)
             {
-                fileNameInfoLabel.Text = Path.GetFileName(Wave.Name());
+                fileNameInfoLabel.Text = Path.GetFileName(Wave.Name);
             }
             else
             {
                 fileNameInfoLabel.Text = StringTable.GetString265();
             }
 
-            channelsInfoLabel.Text = Wave.Start().ToString();
+            channelsInfoLabel.Text = Wave.Channel.ToString();
 
             if (Wave.Frames == null)
             {
@@ -78,8 +78,8 @@ namespace App.Choices
                 }
             }
             
-            sampleRateInInfoLabel.Text = Wave.Length().ToString();
-            sampleRateInInfoLabel2.Text = Wave.Gain().ToString();
+            sampleRateInInfoLabel.Text = Wave.Start.ToString();
+            sampleRateInInfoLabel2.Text = Wave.Length.ToString();
             
 
             downRadioButton.Enabled = true;
@@ -90,7 +90,7 @@ namespace App.Choices
             qualityRadioButton.Enabled = true;
             // A mix or second channel needs more than one channel, so those choices are disabled
             // for one.
-            if (Wave.Start() == 1)
+            if (Wave.Channel == 1)
             {
                 sketchRadioButton.Enabled = false;
                 qualityRadioButton.Enabled = false;
@@ -241,7 +241,7 @@ namespace App.Choices
                 if (qualityRadioButton.Checked)
                 {
                     // Picks the second channel; only reachable when the option was enabled, i.e.
-                    // Start() is not 1.
+                    // Channel is not 1.
                     HChannel = 1;
                 }
                 for (int i = 0; i < Wave.Frames[HChannel].Count; i++)
@@ -353,12 +353,12 @@ namespace App.Choices
             }
 
             SampleTrack newWave = new SampleTrack();
-            newWave.Name(Path.GetFileNameWithoutExtension(Wave.Name()));
+            newWave.Name = Path.GetFileNameWithoutExtension(Wave.Name);
 
             // Only true when no thinning took place, so the input rate is kept.
             if (OLength < NLimitW)
             {
-                newWave.SampleRate = Wave.Length();
+                newWave.SampleRate = Wave.Start;
             }
             else
             {
@@ -368,7 +368,7 @@ namespace App.Choices
                 double factor = OLength / NLimitW;
                 if (factor > 0)
                 {
-                    sr = Wave.Length();
+                    sr = Wave.Start;
                     sr /= factor;
                     newWave.SampleRate = (int)sr;
                 }

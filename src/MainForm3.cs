@@ -193,11 +193,11 @@ namespace App.Choices
                 // The viewer edits a clone, so truncation does not alter the caller's track or a
                 // stored region.
                 this.currentTrack = (SampleTrack)aqVar.Clone();
-                this.waveformViewer.SetTrack(this.currentTrack);
-                this.waveformViewer.SetViewStart(0);
+                this.waveformViewer.Track = this.currentTrack;
+                this.waveformViewer.ViewStart = 0;
                 // The anchor is put at the end so the whole new track starts out selected.
-                this.waveformViewer.SetAnchorIndex(this.currentTrack.Samples.Count);
-                this.waveformViewer.SetScrollOffset(0);
+                this.waveformViewer.SelectedIndex = this.currentTrack.Samples.Count;
+                this.waveformViewer.ScrollOffset = 0;
                 this.waveformViewer.ResetView();
                 waveformViewer.Refresh();
                 regionList.SelectedIndex = -1;
@@ -321,13 +321,13 @@ namespace App.Choices
                 {
                     this.Invoke((Delegate)new MethodInvoker(ResetPlaybackRate));
                     SampleLoader loader = new SampleLoader();
-                    ToggleState format = ToggleState.On;
+                    ToggleState format = ToggleState.Enabled;
                     SampleTrack track = new SampleTrack();
-                    // The format switches to Off only when the chosen data format text contains
+                    // The format switches to Disabled only when the chosen data format text contains
                     // this marker string.
                     if (dataFormatComboBox.Text.Contains(StringTable.GetString67()))
                     {
-                        format = ToggleState.Off;
+                        format = ToggleState.Disabled;
                     }
                     string fs = string.Empty;
                     track.Samples = loader.LoadRawSamples(openFileDialog.FileName, format, ref fs);
@@ -348,11 +348,11 @@ namespace App.Choices
                         {
                             ar.Frames[0].Add((double)track.Samples[l]);
                         }
-                        ar.SetName(openFileDialog.FileName);
-                        ar.SetLength(8);
-                        ar.SetChannel(1);
-                        ar.SetStart(16000);
-                        ar.SetGain(track.Samples.Count);
+                        ar.Name = openFileDialog.FileName;
+                        ar.Length = 8;
+                        ar.Channel = 1;
+                        ar.Start = 16000;
+                        ar.Gain = track.Samples.Count;
                         ks.Wave = ar;
                         ks.AddResultHandler(new MainForm2.ResultHandler(this.OnWaveImported));
                         ks.ShowDialog();
@@ -372,7 +372,7 @@ namespace App.Choices
 
         private void OnStartSynthClick(object sender, EventArgs e)
         {
-            if (this.toneGenerator.IsPlaying())
+            if (this.toneGenerator.IsPlaying)
             {
                 MessageBox.Show(StringTable.GetString71());
             }
@@ -437,8 +437,8 @@ namespace App.Choices
             switch (this.playModeComboBox.SelectedIndex)
             {
                 case 1:
-                    v.LoopKind = Priority.Normal;
-                    num = this.waveformViewer.SelectedIndex() - this.waveformViewer.ViewOffset();
+                    v.LoopKind = Priority.Loop;
+                    num = this.waveformViewer.SelectedIndex - this.waveformViewer.ViewOffset;
                     if (num < 0)
                     {
                         num = 0;
@@ -446,12 +446,12 @@ namespace App.Choices
                     v.Length = (ushort)num;
                     break;
                 case 2:
-                    v.LoopKind = Priority.High;
-                    v.Length = (ushort)this.waveformViewer.SelectedIndex();
+                    v.LoopKind = Priority.ReverseLoop;
+                    v.Length = (ushort)this.waveformViewer.SelectedIndex;
                     break;
                 default:
-                    v.LoopKind = Priority.Low;
-                    v.Length = (ushort)(this.waveformViewer.SelectedIndex() - this.waveformViewer.ViewOffset());
+                    v.LoopKind = Priority.OneShot;
+                    v.Length = (ushort)(this.waveformViewer.SelectedIndex - this.waveformViewer.ViewOffset);
                     break;
             }
             // Halved once if the rate reaches 65535. For example, 44100 × 2.0 = 88200 becomes
@@ -463,10 +463,10 @@ namespace App.Choices
             }
             v.PlaybackRate = (ushort)pit;
             v.BaseRate = (ushort)pit;
-            v.StartOffset = (ushort)this.waveformViewer.ViewOffset();
+            v.StartOffset = (ushort)this.waveformViewer.ViewOffset;
             // The loop end is the selection measured from the view start, with 0 when the
             // selection lies before it.
-            int num2 = this.waveformViewer.SelectedIndex() - this.waveformViewer.ViewStart();
+            int num2 = this.waveformViewer.SelectedIndex - this.waveformViewer.ViewStart;
             if (num2 >= 0)
             {
                 v.LoopEndOffset = (ushort)num2;
@@ -485,7 +485,7 @@ namespace App.Choices
         /// </summary>
         private void OnPlayMouseDown(object sender, MouseEventArgs e)
         {
-            if (!this.toneGenerator.IsPlaying())
+            if (!this.toneGenerator.IsPlaying)
             {
                 MessageBox.Show(StringTable.GetString73());
                 return;
@@ -503,8 +503,8 @@ namespace App.Choices
             switch (this.playModeComboBox.SelectedIndex)
             {
                 case 1:
-                    this.previewSample.LoopKind = Priority.Normal;
-                    int num = this.waveformViewer.SelectedIndex() - this.waveformViewer.ViewOffset();
+                    this.previewSample.LoopKind = Priority.Loop;
+                    int num = this.waveformViewer.SelectedIndex - this.waveformViewer.ViewOffset;
                     if (num < 0)
                     {
                         num = 0;
@@ -512,12 +512,12 @@ namespace App.Choices
                     this.previewSample.Length = (ushort)num;
                     break;
                 case 2:
-                    this.previewSample.LoopKind = Priority.High;
-                    this.previewSample.Length = (ushort)this.waveformViewer.SelectedIndex();
+                    this.previewSample.LoopKind = Priority.ReverseLoop;
+                    this.previewSample.Length = (ushort)this.waveformViewer.SelectedIndex;
                     break;
                 default:
-                    this.previewSample.LoopKind = Priority.Low;
-                    this.previewSample.Length = (ushort)(this.waveformViewer.SelectedIndex() - this.waveformViewer.ViewOffset());
+                    this.previewSample.LoopKind = Priority.OneShot;
+                    this.previewSample.Length = (ushort)(this.waveformViewer.SelectedIndex - this.waveformViewer.ViewOffset);
                     break;
             }
             SampleTrack aqVar = this.currentTrack;
@@ -530,15 +530,15 @@ namespace App.Choices
             }
             this.previewSample.PlaybackRate = (ushort)pit;
             this.previewSample.BaseRate = (ushort)pit;
-            this.previewSample.StartOffset = (ushort)this.waveformViewer.ViewOffset();
+            this.previewSample.StartOffset = (ushort)this.waveformViewer.ViewOffset;
             // Unlike BuildSample, a negative result leaves the previous loop end in place.
-            int num2 = this.waveformViewer.SelectedIndex() - this.waveformViewer.ViewStart();
+            int num2 = this.waveformViewer.SelectedIndex - this.waveformViewer.ViewStart;
             if (num2 >= 0)
             {
                 this.previewSample.LoopEndOffset = (ushort)num2;
             }
             this.toneGenerator.synth.Sample = this.previewSample;
-            this.toneGenerator.synth.Track = aqVar;
+            this.toneGenerator.synth.Wave = aqVar;
             this.toneGenerator.synth.SetPlaying(true);
         }
 
@@ -557,14 +557,14 @@ namespace App.Choices
             int index = 0;
             // Removes as many leading samples as the view offset. The anchor then shifts back by
             // the same amount, so the selection stays on the same audio.
-            while (index < this.waveformViewer.ViewOffset())
+            while (index < this.waveformViewer.ViewOffset)
             {
                 aqVar.Samples.RemoveAt(0);
                 index++;
             }
             WaveformViewer temp = waveformViewer;
-            temp.SetAnchorIndex(temp.SelectedIndex() - this.waveformViewer.ViewOffset());
-            this.waveformViewer.SetViewStart(0);
+            temp.SelectedIndex = temp.SelectedIndex - this.waveformViewer.ViewOffset;
+            this.waveformViewer.ViewStart = 0;
             this.waveformViewer.Refresh();
         }
 
@@ -574,10 +574,10 @@ namespace App.Choices
             // The count is fixed before the loop. The loop removes repeatedly at the selected
             // index, which drops everything from there to the end. For example, 1000 samples with
             // 600 selected leaves 600.
-            int num = this.currentTrack.Samples.Count - this.waveformViewer.SelectedIndex();
+            int num = this.currentTrack.Samples.Count - this.waveformViewer.SelectedIndex;
             for (int i = 0; i < num; i++)
             {
-                aqVar.Samples.RemoveAt(this.waveformViewer.SelectedIndex());
+                aqVar.Samples.RemoveAt(this.waveformViewer.SelectedIndex);
             }
             this.waveformViewer.Refresh();
         }
@@ -710,9 +710,9 @@ namespace App.Choices
             {
                 if (this.regionList.Items[i] is SampleTrack)
                 {
-                    (this.regionList.Items[i] as SampleTrack).SetIndex(num);
+                    (this.regionList.Items[i] as SampleTrack).Index = num;
                     // Assigning an item back to itself makes the ListBox re-read its display text
-                    // after SetIndex.
+                    // after the Index is set.
                     regionList.Items[i] = this.regionList.Items[i];
                     num++;
                 }
@@ -768,10 +768,10 @@ namespace App.Choices
                 // The region is loaded as a clone, so edits stay out of the list until Truncate
                 // and Add writes them back.
                 this.currentTrack = (SampleTrack)aq.Clone();
-                this.waveformViewer.SetTrack(this.currentTrack);
-                this.waveformViewer.SetViewStart(0);
-                this.waveformViewer.SetAnchorIndex(this.currentTrack.Samples.Count);
-                this.waveformViewer.SetScrollOffset(0);
+                this.waveformViewer.Track = this.currentTrack;
+                this.waveformViewer.ViewStart = 0;
+                this.waveformViewer.SelectedIndex = this.currentTrack.Samples.Count;
+                this.waveformViewer.ScrollOffset = 0;
                 this.waveformViewer.Refresh();
             }
         }
@@ -983,7 +983,7 @@ namespace App.Choices
         private void OnSamplerPitch(bool play, int note, double rate)
         {
             UpdateNoteCoverage();
-            if (!this.toneGenerator.IsPlaying())
+            if (!this.toneGenerator.IsPlaying)
             {
                 MessageBox.Show(StringTable.GetString87());
                 return;
@@ -996,7 +996,7 @@ namespace App.Choices
                 try
                 {
                     this.toneGenerator.synth.Sample = this.samplerPanel.ReadPatch(ref error, false);
-                    this.toneGenerator.synth.Track = (SampleTrack)this.regionList.Items[(int)this.toneGenerator.synth.Sample.WaveIndex];
+                    this.toneGenerator.synth.Wave = (SampleTrack)this.regionList.Items[(int)this.toneGenerator.synth.Sample.WaveIndex];
                     this.toneGenerator.synth.Sample.BaseRate = rate;
                     this.toneGenerator.synth.SetPlaying(true);
                 }
@@ -1073,8 +1073,8 @@ namespace App.Choices
             {
                 num = this.mappingComboBox.SelectedIndex;
             }
-            this.toneGenerator.CurrentNote((Month)num);
-            this.toneGenerator.Vibrato(this.compactCheckBox.Checked);
+            this.toneGenerator.CurrentNote = (Month)num;
+            this.toneGenerator.Vibrato = this.compactCheckBox.Checked;
         }
 
         private void OnMappingChanged(object sender, EventArgs e)
@@ -1084,8 +1084,8 @@ namespace App.Choices
             {
                 num = this.mappingComboBox.SelectedIndex;
             }
-            this.toneGenerator.CurrentNote((Month)num);
-            this.toneGenerator.Vibrato(this.compactCheckBox.Checked);
+            this.toneGenerator.CurrentNote = (Month)num;
+            this.toneGenerator.Vibrato = this.compactCheckBox.Checked;
         }
 
         private void OnSaveBankClick(object sender, EventArgs e)
@@ -1198,7 +1198,7 @@ namespace App.Choices
             SampleTrack aq = (SampleTrack)regionList.Items[regionList.SelectedIndex];
             // The edited track keeps the index of the region it replaces, so the region numbering
             // and every sample's WaveIndex stay valid.
-            this.currentTrack.SetIndex(aq.Index());
+            this.currentTrack.Index = aq.Index;
             this.regionList.Items[this.regionList.SelectedIndex] = this.currentTrack.Clone();
             this.Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
         }
@@ -1355,7 +1355,7 @@ namespace App.Choices
                 this.toneGenerator.synth.SetPlaying(false);
                 this.previewSample = new WaveSample();
                 this.currentTrack = new SampleTrack();
-                waveformViewer.SetTrack(this.currentTrack);
+                waveformViewer.Track = this.currentTrack;
                 this.waveformViewer.Refresh();
                 this.Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
                 this.samplerPanel.ControlsEnabled = false;
@@ -2021,8 +2021,8 @@ namespace App.Choices
             samplerPanel.Name = StringTable.GetString232();
             samplerPanel.Size = new Size(492, 336);
             samplerPanel.TabIndex = 1;
-            samplerPanel.AddChanged(new SamplerPanel.ChangedHandler(this.OnSamplerChanged));
-            samplerPanel.AddPitchChanged(new SamplerPanel.PitchChangedHandler(this.OnSamplerPitch));
+            samplerPanel.Changed += new SamplerPanel.ChangedHandler(this.OnSamplerChanged);
+            samplerPanel.PitchChanged += new SamplerPanel.PitchChangedHandler(this.OnSamplerPitch);
             samplerTitleLabel.AutoSize = true;
             samplerTitleLabel.Location = new Point(5, 4);
             samplerTitleLabel.Name = StringTable.GetString23();
@@ -2052,16 +2052,16 @@ namespace App.Choices
             newMemeButton.Click += new EventHandler(this.OnAddMemeClick);
             waveformViewer.BackColor = Color.FromArgb(64, 64, 64);
             waveformViewer.BorderStyle = BorderStyle.FixedSingle;
-            waveformViewer.SetTrack((SampleTrack)null);
+            waveformViewer.Track = (SampleTrack)null;
             waveformViewer.Dock = DockStyle.Fill;
             waveformViewer.Location = new Point(0, 51);
             waveformViewer.Name = StringTable.GetString239();
             waveformViewer.Size = new Size(710, 349);
             waveformViewer.TabIndex = 3;
-            waveformViewer.SetAnchorIndex(0);
-            waveformViewer.SetScrollOffset(0);
-            waveformViewer.SetViewStart(0);
-            waveformViewer.AddViewChanged(new WaveformViewer.ViewChangedHandler(this.OnViewChanged));
+            waveformViewer.SelectedIndex = 0;
+            waveformViewer.ScrollOffset = 0;
+            waveformViewer.ViewStart = 0;
+            waveformViewer.ViewChanged += new WaveformViewer.ViewChangedHandler(this.OnViewChanged);
             playControlsLabel.AutoSize = true;
             playControlsLabel.Location = new Point(291, 26);
             playControlsLabel.Name = StringTable.GetString13();

@@ -35,7 +35,7 @@ namespace App.Choices
 
                     // Flips the top bit so unsigned bytes map onto the signed scale below; 0
                     // becomes 127 and 128 becomes 0.
-                    if (ct == ToggleState.unsigned)
+                    if (ct == ToggleState.Disabled)
                     {
                         if (by<=127)
                         {

@@ -264,7 +264,7 @@ namespace App.Choices
 			return this.isPlaying;
 		}
 
-		public void SetIsPlaying(bool value)
+		public void SetPlaying(bool value)
 		{
 			this.isPlaying = value;
 		}

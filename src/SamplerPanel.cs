@@ -537,21 +537,21 @@ namespace App.Choices
 					data.LoopEndOffset = UInt16.Parse(loopEndTextBox.Text);
 				}
 
-				data.LoopKind = Priority.NoLoop;
+				data.LoopKind = Priority.OneShot;
 				string loopText = interpolation.Text;
 				// Loop mode is found by comparing the combo text with its item strings; anything
 				// else is stored as no loop.
 				if(loopText == StringTable.GetString208())
 				{
-					data.LoopKind = Priority.CuttedLoop;
+					data.LoopKind = Priority.Loop;
 				}
 				else if(loopText == StringTable.GetString209())
 				{
-					data.LoopKind = Priority.StaticLoop;
+					data.LoopKind = Priority.ReverseLoop;
 				}
 				else
 				{
-					data.LoopKind = Priority.NoLoop;
+					data.LoopKind = Priority.OneShot;
 				}
 
 				data.SetDirty(false);
@@ -1149,14 +1149,14 @@ namespace App.Choices
 			// volumeControl
 			// 
 			this.volumeControl.Active = false;
-			this.volumeControl.OffsetX = 30;
+			this.volumeControl.Diameter = 30;
 			this.volumeControl.Location = new System.Drawing.Point(9, 19);
 			this.volumeControl.Name = StringTable.GetString440();
 			this.volumeControl.Size = new System.Drawing.Size(43, 69);
 			this.volumeControl.TabIndex = 5;
 			this.volumeControl.Label = StringTable.GetString441();
 			this.volumeControl.Value = 255;
-			this.volumeControl.Steps = 7;
+			this.volumeControl.OffsetX = 7;
 			this.volumeControl.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
 			// toneSlider
@@ -1186,53 +1186,53 @@ namespace App.Choices
 			// volumeSlider4
 			// 
 			this.volumeSlider4.Active = false;
-			this.volumeSlider4.OffsetX = 30;
+			this.volumeSlider4.Diameter = 30;
 			this.volumeSlider4.Location = new System.Drawing.Point(162, 19);
 			this.volumeSlider4.Name = StringTable.GetString444();
 			this.volumeSlider4.Size = new System.Drawing.Size(46, 69);
 			this.volumeSlider4.TabIndex = 3;
 			this.volumeSlider4.Label = StringTable.GetString445();
 			this.volumeSlider4.Value = 64;
-			this.volumeSlider4.Steps = 7;
+			this.volumeSlider4.OffsetX = 7;
 			this.volumeSlider4.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
 			// volumeSlider3
 			// 
 			this.volumeSlider3.Active = false;
-			this.volumeSlider3.OffsetX = 30;
+			this.volumeSlider3.Diameter = 30;
 			this.volumeSlider3.Location = new System.Drawing.Point(110, 19);
 			this.volumeSlider3.Name = StringTable.GetString446();
 			this.volumeSlider3.Size = new System.Drawing.Size(46, 69);
 			this.volumeSlider3.TabIndex = 2;
 			this.volumeSlider3.Label = StringTable.GetString447();
 			this.volumeSlider3.Value = 255;
-			this.volumeSlider3.Steps = 7;
+			this.volumeSlider3.OffsetX = 7;
 			this.volumeSlider3.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
 			// volumeSlider2
 			// 
 			this.volumeSlider2.Active = false;
-			this.volumeSlider2.OffsetX = 30;
+			this.volumeSlider2.Diameter = 30;
 			this.volumeSlider2.Location = new System.Drawing.Point(58, 19);
 			this.volumeSlider2.Name = StringTable.GetString448();
 			this.volumeSlider2.Size = new System.Drawing.Size(46, 69);
 			this.volumeSlider2.TabIndex = 1;
 			this.volumeSlider2.Label = StringTable.GetString449();
 			this.volumeSlider2.Value = 0;
-			this.volumeSlider2.Steps = 7;
+			this.volumeSlider2.OffsetX = 7;
 			this.volumeSlider2.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
 			// volumeSlider1
 			// 
 			this.volumeSlider1.Active = false;
-			this.volumeSlider1.OffsetX = 30;
+			this.volumeSlider1.Diameter = 30;
 			this.volumeSlider1.Location = new System.Drawing.Point(6, 19);
 			this.volumeSlider1.Name = StringTable.GetString450();
 			this.volumeSlider1.Size = new System.Drawing.Size(46, 69);
 			this.volumeSlider1.TabIndex = 0;
 			this.volumeSlider1.Label = StringTable.GetString451();
 			this.volumeSlider1.Value = 0;
-			this.volumeSlider1.Steps = 7;
+			this.volumeSlider1.OffsetX = 7;
 			this.volumeSlider1.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
 			// SamplerPanel

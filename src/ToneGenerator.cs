@@ -21,7 +21,7 @@ namespace App.Choices {
         /// index 9 is 440 Hz.
         /// </summary>
         double[] pitchtable = new double[] { 523.25, 554.37, 587.33, 622.25, 659.25, 698.46, 739.99, 783.99, 830.61, 440d, 466.16, 493.88 };
-        Month wZ = Month.eulerC;
+        Month wZ = Month.January;
 
         double act = 0;
         bool secAudible = false;

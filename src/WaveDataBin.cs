@@ -54,7 +54,7 @@ namespace App.Choices
             try
             {
                 newWave = new ChannelSettings();
-                newWave.Name(path);
+                newWave.Name = path;
                 // 44 bytes is the smallest header this reader needs before any sample data.
                 if (BReader.BaseStream.Length < 44)
                 {
@@ -157,9 +157,9 @@ namespace App.Choices
                 
                 // Bits, sample rate and channel count are stored through Length, Start and
                 // Channel; the dialog reads them back through the same names.
-                newWave.Length(Bits);
-                newWave.Start(SampleRate);
-                newWave.Channel(Channels);
+                newWave.Length = Bits;
+                newWave.Start = SampleRate;
+                newWave.Channel = Channels;
 
                 bool IGot = false;
                 if (Bits == 8 || Bits == 16)

@@ -6,8 +6,8 @@ namespace App.Choices
     /// </summary>
     public enum Direction
     {
-        Forward,
-        Backward
+        EightBit,
+        SixteenBit
     }
 
     public enum ToggleState
@@ -17,9 +17,9 @@ namespace App.Choices
     }
     public enum Priority
     {
-        Low,
-        Medium,
-        High
+        OneShot,
+        Loop,
+        ReverseLoop
     }
 
     /// <summary>
