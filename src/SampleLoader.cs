@@ -34,12 +34,12 @@ namespace App.Choices
 
 
                     // Flips the top bit so unsigned bytes map onto the signed scale below; 0
-                    // becomes 127 and 128 becomes 0.
+                    // becomes 128 and 128 becomes 0.
                     if (ct == ToggleState.Disabled)
                     {
                         if (by<=127)
                         {
-                            by += 127;
+                            by += 128;
                         }
                         else
                         {
