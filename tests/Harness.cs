@@ -6,6 +6,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using App.Choices;
 
+// The tests share the program's open forms, so they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace App.Tests
 {
     /// <summary>
