@@ -9,8 +9,10 @@ namespace App.Choices {
     public class EmbossedLabel : Label {
         protected override void OnPaint(PaintEventArgs e) {
             Font f = this.Font;
-            e.Graphics.DrawString(Text, f, new SolidBrush(Color.Black), 1, 1);
-            e.Graphics.DrawString(Text, f, new SolidBrush(Color.FromArgb(224, 224, 224)), 0, 0);
+            using (SolidBrush shadow = new SolidBrush(Color.Black), light = new SolidBrush(Color.FromArgb(224, 224, 224))) {
+                e.Graphics.DrawString(Text, f, shadow, 1, 1);
+                e.Graphics.DrawString(Text, f, light, 0, 0);
+            }
         }
     }
 }

@@ -162,6 +162,9 @@ namespace App.Choices
             lblVal.Location = new System.Drawing.Point(w, _Radius + 10 + _Step );
             lblVal.Text = Value.ToString();
             lblText.Text = _Text;
+            p.Dispose();
+            p2.Dispose();
+            p3.Dispose();
         }
 
         delegate void KnobPaintHandler(Graphics g);

@@ -149,6 +149,7 @@ namespace App.Choices
                 if ((OLength <= maxNL) && (HSparsity >= 1))
                 {
                     maxAvaInfoLabel.Text = StringTable.GetString268();
+                    maxAvaInfoLabel.ForeColor = System.Drawing.Color.Black;
                     hopLimitButton.Enabled = true;
                     letsGoButton.Enabled = true;
                     return;
@@ -166,11 +167,11 @@ namespace App.Choices
                 }
                 else
                 {
-                    // When the budget exceeds the input only the strength limits the output, so
-                    // the kept fraction is the strength alone.
-                    if (maxNL > OLength)
+                    // When the thinned budget still covers the input, export copies every sample,
+                    // so all of it is kept.
+                    if (maxNL*HSparsity > OLength)
                     {
-                        HRed = HSparsity;
+                        HRed = 1;
                     }
                     else
                     {
@@ -298,10 +299,14 @@ namespace App.Choices
                 for (int i = 0; i < SecondChannel.Count; i++)
                 {
                     SecondChannel[i] -= Average;
-                    // Removing the mean can push a value below -1; only the lower side is clamped.
+                    // Removing the mean can push a value past -1 or 1, so both sides are clamped.
                     if (SecondChannel[i] < -1)
                     {
                         SecondChannel[i] = -1;
+                    }
+                    if (SecondChannel[i] > 1)
+                    {
+                        SecondChannel[i] = 1;
                     }
                 }
             }

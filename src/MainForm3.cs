@@ -1230,7 +1230,7 @@ namespace App.Choices
                     MessageBox.Show(StringTable.GetString94());
                     return;
                 }
-                if (v.WaveIndex > this.regionList.Items.Count)
+                if (v.WaveIndex >= this.regionList.Items.Count)
                 {
                     MessageBox.Show(StringTable.GetString95());
                     return;
@@ -1420,8 +1420,16 @@ namespace App.Choices
             if (memeList.SelectedIndex >= 0)
             {
                 WaveSample v = (WaveSample)memeList.Items[memeList.SelectedIndex];
+                // A copy costs its Priority like a new sample, so it is refused when that much
+                // room is not left.
+                if (maxSamples - CountUsedSamples() < v.Priority)
+                {
+                    MessageBox.Show(StringTable.GetString72());
+                    return;
+                }
                 // A clone, so editing the copy does not change the original.
                 memeList.Items.Add(v.Clone());
+                Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
             }
         }
 

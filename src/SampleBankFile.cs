@@ -21,7 +21,7 @@ namespace App.Choices
 		{
 			try
 			{
-				using (BinaryReader reader = new BinaryReader(File.Open(path, FileMode.Open)))
+				using (BinaryReader reader = new BinaryReader(File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read)))
 				{
 					// The shortest accepted file is the 8-byte header plus the sample count byte.
 					if (reader.BaseStream.Length < 9)
@@ -140,12 +140,13 @@ namespace App.Choices
 				output.Add(0);
 				try
 				{
-					BinaryWriter writer = new BinaryWriter(File.Open(path, FileMode.Create));
-					for (int i = 0; i < output.Count; i++)
+					using (BinaryWriter writer = new BinaryWriter(File.Open(path, FileMode.Create)))
 					{
-						writer.Write(output[i]);
+						for (int i = 0; i < output.Count; i++)
+						{
+							writer.Write(output[i]);
+						}
 					}
-					writer.Close();
 					return null;
 				}
 				catch (Exception ex)

@@ -18,7 +18,7 @@ namespace App.Choices
             BinaryReader reader;
             try
             {
-                reader = new BinaryReader(File.Open(path, FileMode.Open));
+                reader = new BinaryReader(File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read));
             }
             catch (Exception exp)
             {
@@ -81,11 +81,12 @@ namespace App.Choices
         /// </summary>
         public SampleTrack LoadWave(string path)
         {
+            NAudio.Wave.WaveFileReader reader = null;
             try
             {
                 SampleTrack datafl = new SampleTrack();
 
-                NAudio.Wave.WaveFileReader reader = new NAudio.Wave.WaveFileReader(path);
+                reader = new NAudio.Wave.WaveFileReader(path);
                 NAudio.Wave.WaveFormat wav1440 = reader.WaveFormat;
                 datafl.SampleRate = wav1440.SampleRate;
 
@@ -116,6 +117,10 @@ namespace App.Choices
             }
             catch (Exception)
             {
+                if (reader != null)
+                {
+                    reader.Dispose();
+                }
                 return null;
             }
         }

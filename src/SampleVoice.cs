@@ -107,10 +107,11 @@ namespace App.Choices
 				{
 					this.UpdateEnvelope();
 				}
-				// Note on and off are detected against the state at the end of the previous block.
-				// A change made between calls takes effect on the first sample of the next block.
+				// Note on and off are detected once, against the state of the previous sample. A
+				// change made between calls takes effect on the first sample of the next block.
 				if (this.isPlaying != this.wasPlaying)
 				{
+					this.wasPlaying = this.isPlaying;
 					if (this.isPlaying)
 					{
 						// With NoRetrigger the position is kept, but the envelope still restarts

@@ -722,9 +722,14 @@ namespace App.Choices
 			}
 			
 			m_localLastKey = pos;
-			// The root strip previews at the typed rate with no pitch shift; the text is parsed
-			// without a check, so non-numeric or empty text throws here.
-			PitchChanged(true, pos, Double.Parse(rateTextBox.Text));			
+			// The root strip previews at the typed rate with no pitch shift; non-numeric or empty
+			// text plays nothing.
+			double rate;
+			if(!Double.TryParse(rateTextBox.Text, out rate))
+			{
+				return;
+			}
+			PitchChanged(true, pos, rate);			
 		}
 
 		private void NotifyDataChangedStopWave(SequenceStrip sender, int pos)

@@ -453,6 +453,7 @@ namespace App.Choices {
                 if (!Active)
                     c = inactiveFillColor;
 
+                b.Dispose();
                 b = new SolidBrush(c);
             }
 
@@ -470,6 +471,7 @@ namespace App.Choices {
                         // the outline.
                         g.FillRectangle(hb, cx + 1, 0, unit + unit - 1, 20);
                         g.FillRectangle(hb, cx + 1, 9, 7, 11);
+                        hb.Dispose();
                     }
 
                     if (drawColor) {
@@ -515,10 +517,13 @@ namespace App.Choices {
                     } else {
                         SolidBrush sb = new SolidBrush(Color.FromArgb(64, 0, 0, 0));
                         g.FillRectangle(sb, unit + unit + cx, 0, unit + unit, 9);
+                        sb.Dispose();
                     }
 
                     break;
             }
+            b.Dispose();
+            p.Dispose();
         }
 
         /// <summary>

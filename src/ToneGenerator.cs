@@ -90,6 +90,7 @@ namespace App.Choices {
                 return;
             }
             player.Stop();
+            player.Dispose();
             isPlaying = false;
         }
 

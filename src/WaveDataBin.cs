@@ -88,7 +88,7 @@ namespace App.Choices
                     error = StringTable.GetString342();
                     return null;
                 }
-                IntegerOperation(ref BReader, 4);
+                int FormatLength = IntegerOperation(ref BReader, 4);
                 // Format 1 is uncompressed PCM; anything else is refused.
                 if (IntegerOperation(ref BReader, 2) != 1)
                 {
@@ -122,6 +122,12 @@ namespace App.Choices
                 IntegerOperation(ref BReader,4);
                 IntegerOperation(ref BReader,2);
                 int Bits = IntegerOperation(ref BReader,2);
+                // The fields above fill 16 bytes; a longer format chunk, e.g. 18 bytes with its
+                // extension size, has the rest skipped.
+                for (int i = 16; i < FormatLength; i++)
+                {
+                    BReader.ReadByte();
+                }
 
                 bool EndF = false;
                 int Tries = 0;

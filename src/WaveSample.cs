@@ -541,11 +541,14 @@ namespace App.Choices
 			output.Add(this.HighByte(value));
 			output.Add(this.LowByte(value));
 			// This changes the stored loopEndOffset, not just the output, keeping it below Length.
-			// For example, Length 500 gives 499.
+			// For example, Length 500 gives 499, and Length 0 gives 0.
 			if (this.loopEndOffset >= this.Length)
 			{
 				this.loopEndOffset = this.Length;
-				this.loopEndOffset -= 1;
+				if (this.loopEndOffset > 0)
+				{
+					this.loopEndOffset -= 1;
+				}
 			}
 			output.Add(this.HighByte(this.loopEndOffset));
 			output.Add(this.LowByte(this.loopEndOffset));

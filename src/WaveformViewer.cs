@@ -123,14 +123,14 @@ namespace App.Choices
                 {
                     // Each step draws from sample x to x + 1, so the loop stops one short of the
                     // last sample and marks the end of data with a red line unless the marker line
-                    // was already drawn.
+                    // was already drawn; the labels below are still updated.
                     if (x >= Track.Samples.Count-1)
                     {
                         if (!Overlap)
                         {
                             g.DrawLine(pr, x - Offset, 0, x - Offset, this.Height);
                         }                                                                                                  
-                        return;                       
+                        break;                       
                     }
 
                     float p1 = Track.Samples[x];
@@ -181,6 +181,12 @@ namespace App.Choices
                 de = 0;
             }
             lblMarker.Text = StringTable.GetString464() + de.ToString();
+            p.Dispose();
+            pg.Dispose();
+            pr.Dispose();
+            gray.Dispose();
+            shadow.Dispose();
+            black.Dispose();
            
         }
 

@@ -42,6 +42,11 @@ namespace NAudio.Wave
             }
         }
 
+        public void Dispose()
+        {
+            Stop();
+        }
+
         void Pump()
         {
             int period = Math.Max(1, DesiredLatency / Math.Max(1, NumberOfBuffers));

@@ -19,6 +19,9 @@ namespace App.Tests
                 h.Click("OnTruncateStartClick");
                 Assert.Equal(source.Samples.Skip(10), h.Viewer.Track.Samples);
                 Assert.Equal(40, h.Viewer.SelectedIndex);
+                // The track ends inside the view, and the labels still show the offsets.
+                Assert.Equal("T46010", Harness.Get<Label>(h.Viewer, "lblOffset").Text);
+                Assert.Equal("T46430", Harness.Get<Label>(h.Viewer, "lblMarker").Text);
 
                 h.Click("OnTruncateEndClick");
                 Assert.Equal(source.Samples.Skip(10).Take(40), h.Viewer.Track.Samples);
@@ -150,12 +153,18 @@ namespace App.Tests
         {
             using (Harness h = new Harness())
             {
-                h.Import(Harness.Track(32750), false);
+                // 42 units are left: a sample and its duplicate fit, and then nothing more.
+                h.Import(Harness.Track(32726), false);
                 h.Click("OnAddRegionClick");
                 h.Click("OnAddMemeClick");
+                h.Samples.SelectedIndex = 0;
+                h.Click("OnDuplicateMemeClick");
+                Assert.Equal("32768T7532768T76", h.Get<Label>("sampleCountLabel").Text);
+                h.Click("OnDuplicateMemeClick");
+                h.Click("OnAddMemeClick");
                 h.Click("OnAddMemeFromSelectionClick");
-                Assert.Empty(h.Samples.Items);
-                Assert.Equal(new[] { "T72", "T72" }, h.Messages);
+                Assert.Equal(2, h.Samples.Items.Count);
+                Assert.Equal(new[] { "T72", "T72", "T72" }, h.Messages);
             }
         }
 

@@ -51,6 +51,14 @@ namespace App.Tests
             System.IO.File.WriteAllBytes(path8, Wav.Make(1, 1, 8000, 8, new byte[] { 0, 128, 192, 255 }));
             wave = reader.LoadWave(path8, ref error);
             Assert.Equal(new[] { -1, 0, 0.5, 127 / 128d }, wave.Frames[0]);
+
+            // A format chunk of 18 bytes ends with an extension size that is skipped.
+            List<byte> extended = Wav.Make(1, 1, 8000, 8, new byte[] { 0, 128, 192, 255 }).ToList();
+            extended[16] = 18;
+            extended.InsertRange(36, new byte[2]);
+            System.IO.File.WriteAllBytes(path8, extended.ToArray());
+            wave = reader.LoadWave(path8, ref error);
+            Assert.Equal(new[] { -1, 0, 0.5, 127 / 128d }, wave.Frames[0]);
             System.IO.File.Delete(path16);
             System.IO.File.Delete(path8);
         }
@@ -147,6 +155,16 @@ namespace App.Tests
             Assert.Equal(250, track.Samples.Count);
             Assert.Equal(0.004f, track.Samples[1]);
             Assert.Equal(5512, track.SampleRate);
+
+            // A strength whose thinned budget still covers the input keeps all of it, as shown.
+            track = RunDialog(Stereo(ramp, ramp), 32768, d =>
+            {
+                Harness.Get<NumericUpDown>(d, "reductionStrenghNumericUpDown").Value = 95;
+                Label label = Harness.Get<Label>(d, "maxAvaInfoLabel");
+                Assert.Equal("T269" + 100.ToString("0.0") + "T271", label.Text);
+                Assert.Equal(System.Drawing.Color.Black, label.ForeColor);
+            });
+            Assert.Equal(1000, track.Samples.Count);
         }
 
         [Fact]
@@ -180,10 +198,14 @@ namespace App.Tests
                 Assert.Equal(new[] { -0.999f, 0f, 127 / 128f * 0.999f }, h.Viewer.Track.Samples);
                 Assert.Equal(16000, h.Viewer.Track.SampleRate);
 
-                // The second data format flips the top bit of every byte.
+                // The second data format flips the top bit of every byte; a file that another
+                // reader holds open still opens.
                 h.Get<ToolStripComboBox>("dataFormatComboBox").SelectedIndex = 1;
                 h.Paths.Enqueue(path);
-                h.Click("OnOpenWaveClick");
+                using (System.IO.File.Open(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+                {
+                    h.Click("OnOpenWaveClick");
+                }
                 Assert.Equal(new[] { 0f, -0.999f, -1 / 128f * 0.999f }, h.Viewer.Track.Samples);
             }
         }

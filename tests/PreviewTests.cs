@@ -53,6 +53,34 @@ namespace App.Tests
         }
 
         [Fact]
+        public void RootKeyPreviewsAtTheTypedRateAndNotWithoutOne()
+        {
+            using (Harness h = new Harness())
+            {
+                h.Import(Harness.Track(300), false);
+                h.Click("OnAddRegionClick");
+                h.Click("ShowEditPanel");
+                h.Click("OnAddMemeClick");
+                h.Samples.SelectedIndex = 0;
+                SamplerPanel panel = h.Get<SamplerPanel>("samplerPanel");
+                Harness.Get<TextBox>(panel, "waveIndexTextBox").Text = "0";
+                TextBox rate = Harness.Get<TextBox>(panel, "rateTextBox");
+                rate.Text = "12000";
+                SequenceStrip root = Harness.Get<SequenceStrip>(panel, "toneSlider");
+                ToneGenerator tone = h.Get<ToneGenerator>("toneGenerator");
+                MouseEventArgs firstKey = new MouseEventArgs(MouseButtons.Left, 1, 4, 15, 0);
+                Harness.Call(root, "myClick", null, firstKey);
+                Assert.True(tone.synth.GetIsPlaying());
+                Assert.Equal(12000, tone.synth.Sample.BaseRate);
+
+                Harness.Call(root, "myMouseUp", null, firstKey);
+                rate.Text = "";
+                Harness.Call(root, "myClick", null, firstKey);
+                Assert.False(tone.synth.GetIsPlaying());
+            }
+        }
+
+        [Fact]
         public void OneShotPlaysToItsLengthAfterTheEnvelopeRises()
         {
             SampleVoice voice = Voice(Priority.OneShot, 100, 0);

@@ -89,6 +89,8 @@ namespace App.Tests
                 h.Click("OnAddRegionClick");
                 h.Viewer.ViewOffset = 1;
                 h.Click("OnAddMemeFromSelectionClick");
+                h.Viewer.SelectedIndex = 1;
+                h.Click("OnAddMemeFromSelectionClick");
                 h.Get<TextBox>("bankNameTextBox").Text = "Bank";
                 h.Get<RadioButton>("headerChangerRadio").Checked = true;
                 string path = Path.Combine(h.Dir, "bank.T103");
@@ -101,12 +103,14 @@ namespace App.Tests
                     Assert.Equal(new[] { "T80", "T81" }, zip.Entries.Select(e => e.FullName));
                     byte[] image = new BinaryReader(zip.Entries[0].Open()).ReadBytes(40000);
                     Assert.Equal(32785, image.Length);
-                    // Header and count, one 21-byte record whose data offset is 5 + 21 + the
-                    // 3 bytes of region 0 + its start offset 1, then the 8-bit audio.
-                    Assert.Equal(new byte[] { 72, 71, 86, 49, 1 }, image.Take(5));
-                    Assert.Equal(new byte[] { 0x3E, 0x80, 0x3F, 0xFF, 0, 0, 0, 30 }, image.Skip(5).Take(8));
-                    Assert.Equal(new byte[] { 0, 127, 255, 191, 63 }, image.Skip(26).Take(5));
-                    Assert.Equal(0xFF, image[31]);
+                    // Header and count, two 21-byte records whose data offset is 5 + 42 + the
+                    // 3 bytes of region 0 + their start offset 1, then the 8-bit audio. The
+                    // second sample has length 0, so its loop end is written as 0.
+                    Assert.Equal(new byte[] { 72, 71, 86, 49, 2 }, image.Take(5));
+                    Assert.Equal(new byte[] { 0x3E, 0x80, 0x3F, 0xFF, 0, 0, 0, 51 }, image.Skip(5).Take(8));
+                    Assert.Equal(new byte[] { 0, 51, 0, 0, 0, 0 }, image.Skip(32).Take(6));
+                    Assert.Equal(new byte[] { 0, 127, 255, 191, 63 }, image.Skip(47).Take(5));
+                    Assert.Equal(0xFF, image[52]);
                     string description = new StreamReader(zip.Entries[1].Open()).ReadToEnd();
                     Assert.Contains("T370BankT371", description);
                 }
