@@ -14,7 +14,7 @@ namespace App.Choices
             Application.EnableVisualStyles();
             // Must run before any window is created.
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainForm3());
+            Application.Run(new MainWindow());
         }
     }
 }

@@ -280,7 +280,7 @@ namespace Text
         public static string GetString267() { return "T267"; }
         public static string GetString268() { return "T268"; }
         public static string GetString269() { return "T269"; }
-        // numeric format of MainForm2's kept percentage
+        // numeric format of DownSampleForm's kept percentage
         public static string GetString270() { return "0.0"; }
         public static string GetString271() { return "T271"; }
         public static string GetString272() { return "T272"; }

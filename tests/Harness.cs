@@ -19,7 +19,7 @@ namespace App.Tests
     /// </summary>
     sealed class Harness : IDisposable
     {
-        public readonly MainForm3 Form;
+        public readonly MainWindow Form;
         public readonly List<string> Messages = new List<string>();
         public readonly Queue<string> Paths = new Queue<string>();
         public readonly List<string> Dialogs = new List<string>();
@@ -38,7 +38,7 @@ namespace App.Tests
                 }
             };
             closer.Start();
-            Form = new MainForm3();
+            Form = new MainWindow();
             Form.Show();
             Application.DoEvents();
         }

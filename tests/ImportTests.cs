@@ -95,10 +95,10 @@ namespace App.Tests
         }
 
         /// <summary>Runs the import dialog on a wave and returns the track it hands on.</summary>
-        static SampleTrack RunDialog(ChannelSettings wave, int maxSamples, Action<MainForm2> choose)
+        static SampleTrack RunDialog(ChannelSettings wave, int maxSamples, Action<DownSampleForm> choose)
         {
             SampleTrack result = null;
-            using (MainForm2 dialog = new MainForm2())
+            using (DownSampleForm dialog = new DownSampleForm())
             {
                 dialog.Wave = wave;
                 dialog.MaxSamples = maxSamples;

@@ -14,7 +14,7 @@ namespace App.Tests
                 Assert.Equal(32768, h.Get<int>("maxSamples"));
                 Assert.Equal(32768, h.Get<ProgressBar>("sampleProgress").Maximum);
                 Assert.True(h.Get<ToneGenerator>("toneGenerator").IsPlaying);
-                Assert.Equal(new[] { "MainForm" }, h.Dialogs);
+                Assert.Equal(new[] { "AboutForm" }, h.Dialogs);
             }
         }
     }

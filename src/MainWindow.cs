@@ -10,7 +10,7 @@ using Text;
 
 namespace App.Choices
 {
-    public class MainForm3 : Form
+    public class MainWindow : Form
     {
         /// <summary>
         /// True while a right-button preview is latched on.
@@ -125,7 +125,7 @@ namespace App.Choices
         private WaveSample previewSample = new WaveSample();
         private SampleTrack currentTrack = new SampleTrack();
 
-        public MainForm3()
+        public MainWindow()
         {
             Logger.Log(StringTable.GetString39());
             this.InitializeComponent();
@@ -165,11 +165,11 @@ namespace App.Choices
                     {
                         MessageBox.Show(StringTable.GetString45() + error);
                     }
-                    MainForm2 importForm = new MainForm2();
+                    DownSampleForm importForm = new DownSampleForm();
                     // The import dialog is limited to the budget that is still free.
                     importForm.MaxSamples = this.maxSamples - this.sampleProgress.Value;
                     importForm.Wave = wave;
-                    importForm.AddResultHandler(new MainForm2.ResultHandler(this.OnWaveImported));
+                    importForm.AddResultHandler(new DownSampleForm.ResultHandler(this.OnWaveImported));
                     importForm.ShowDialog();
                 }
             }
@@ -306,7 +306,7 @@ namespace App.Choices
                 MessageBox.Show(StringTable.GetString64() + ex.Message);
             }
             Logger.Log(StringTable.GetString65());
-            MainForm about = new MainForm();
+            AboutForm about = new AboutForm();
             about.ShowDialog();
         }
 
@@ -333,12 +333,12 @@ namespace App.Choices
                     track.Samples = loader.LoadRawSamples(openFileDialog.FileName, format, ref fs);
                     if (track.Samples != null)
                     {
-                        MainForm2 ks = new MainForm2();
-                        ks.MaxSamples = maxSamples - sampleProgress.Value;
+                        DownSampleForm importForm = new DownSampleForm();
+                        importForm.MaxSamples = maxSamples - sampleProgress.Value;
                         WaveSample header = new WaveSample();
                         // Room is reserved for the sample entry that the import may add, on top of
                         // the audio itself.
-                        ks.MaxSamples -= header.Priority;
+                        importForm.MaxSamples -= header.Priority;
                         ChannelSettings ar = new ChannelSettings();
                         // The raw samples are wrapped as a single-frame list, which the import
                         // dialog takes as its wave.
@@ -353,9 +353,9 @@ namespace App.Choices
                         ar.Channel = 1;
                         ar.Start = 16000;
                         ar.Gain = track.Samples.Count;
-                        ks.Wave = ar;
-                        ks.AddResultHandler(new MainForm2.ResultHandler(this.OnWaveImported));
-                        ks.ShowDialog();
+                        importForm.Wave = ar;
+                        importForm.AddResultHandler(new DownSampleForm.ResultHandler(this.OnWaveImported));
+                        importForm.ShowDialog();
                     }
                     else if (!string.IsNullOrEmpty(fs))
                     {
@@ -1340,7 +1340,7 @@ namespace App.Choices
 
         private void OnAboutClick(object sender, EventArgs e)
         {
-            MainForm about = new MainForm();
+            AboutForm about = new AboutForm();
             about.ShowDialog();
         }
 
@@ -1445,7 +1445,7 @@ namespace App.Choices
         private void InitializeComponent()
         {
             components = new Container();
-            ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(MainForm3));
+            ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(MainWindow));
             mainMenu = new MenuStrip();
             fileMenu = new ToolStripMenuItem();
             importAudioMenuItem = new ToolStripMenuItem();

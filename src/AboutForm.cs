@@ -7,7 +7,7 @@ namespace App.Choices
     /// <summary>
     /// About dialog; the version label is filled in at load time from the product version.
     /// </summary>
-    public class MainForm : Form
+    public class AboutForm : Form
     {
         private System.ComponentModel.IContainer components;
         GroupBox gbox;
@@ -28,7 +28,7 @@ namespace App.Choices
         EmbossedLabel labLine4;
         EmbossedLabel labLine3;
 
-        public MainForm()
+        public AboutForm()
         {
             InitializeComponent();
         }
@@ -37,7 +37,7 @@ namespace App.Choices
             Close();
         }
 
-        private void MainForm_Load(object sender, EventArgs e)
+        private void AboutForm_Load(object sender, EventArgs e)
         {
             // Appends Application.ProductVersion to a prefix, overwriting the designer placeholder
             // text.
@@ -59,7 +59,7 @@ namespace App.Choices
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AboutForm));
             gbox = new GroupBox();
             labLine11 = new EmbossedLabel();
             labLine10 = new EmbossedLabel();
@@ -250,7 +250,7 @@ namespace App.Choices
             labTitle.TabIndex = 0;
             labTitle.Text = StringTable.GetString35();
             // 
-            // MainForm
+            // AboutForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
@@ -264,7 +264,7 @@ namespace App.Choices
             this.Name = StringTable.GetString37();
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = StringTable.GetString38();
-            this.Load += new EventHandler(MainForm_Load);
+            this.Load += new EventHandler(AboutForm_Load);
             gbox.ResumeLayout(false);
             gbox.PerformLayout();
             this.ResumeLayout(false);

@@ -10,7 +10,7 @@ using Text;
 
 namespace App.Choices
 {
-    public class MainForm2 : Form
+    public class DownSampleForm : Form
     {
         /// <summary>
         /// Handlers receive the reduced track and whether it should be shown.
@@ -23,7 +23,7 @@ namespace App.Choices
         public int MaxSamples = 32768;
 
         #region Methods
-        public MainForm2()
+        public DownSampleForm()
         {
             InitializeComponent();
         }
@@ -448,7 +448,7 @@ namespace App.Choices
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm2));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DownSampleForm));
             this.infoGroupBox = new System.Windows.Forms.GroupBox();
             this.signalLenghtInfoLabel = new System.Windows.Forms.Label();
             this.sampleRateInInfoLabel = new System.Windows.Forms.Label();
@@ -784,7 +784,7 @@ namespace App.Choices
             this.toolTip.SetToolTip(this.reductionStrenghNumericUpDown, StringTable.GetString322());
             this.reductionStrenghNumericUpDown.ValueChanged += new System.EventHandler(this.limitDown_ValueChanged);
             // 
-            // MainForm2
+            // DownSampleForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
