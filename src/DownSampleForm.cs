@@ -114,7 +114,7 @@ namespace App.Choices
             WaveSample hLp = new WaveSample();
             // The budget shrinks by the reserved amount per unit on the numeric control; with
             // 32768 and a reservation of 100 per unit at value 3, 32468 remain.
-            maxNL -= hLp.Priority*(int)memBufferProLimitNumericUpDown.Value;
+            maxNL -= hLp.RecordSize*(int)memBufferProLimitNumericUpDown.Value;
             maxNLimit = maxNL;
 
             double HSparsity = (double)reductionStrenghNumericUpDown.Value;

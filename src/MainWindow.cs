@@ -338,7 +338,7 @@ namespace App.Choices
                         WaveSample header = new WaveSample();
                         // Room is reserved for the sample entry that the import may add, on top of
                         // the audio itself.
-                        importForm.MaxSamples -= header.Priority;
+                        importForm.MaxSamples -= header.RecordSize;
                         ChannelSettings ar = new ChannelSettings();
                         // The raw samples are wrapped as a single-frame list, which the import
                         // dialog takes as its wave.
@@ -409,7 +409,7 @@ namespace App.Choices
                 // unassigned marker, so a real index must stay below it.
                 v.WaveIndex = (byte)this.regionList.SelectedIndex;
                 int num = CountUsedSamples();
-                if (maxSamples - num < v.Priority)
+                if (maxSamples - num < v.RecordSize)
                 {
                     MessageBox.Show(StringTable.GetString72());
                     return;
@@ -437,7 +437,7 @@ namespace App.Choices
             switch (this.playModeComboBox.SelectedIndex)
             {
                 case 1:
-                    v.LoopKind = Priority.Loop;
+                    v.LoopKind = LoopMode.Loop;
                     num = this.waveformViewer.SelectedIndex - this.waveformViewer.ViewOffset;
                     if (num < 0)
                     {
@@ -446,11 +446,11 @@ namespace App.Choices
                     v.Length = (ushort)num;
                     break;
                 case 2:
-                    v.LoopKind = Priority.ReverseLoop;
+                    v.LoopKind = LoopMode.ReverseLoop;
                     v.Length = (ushort)this.waveformViewer.SelectedIndex;
                     break;
                 default:
-                    v.LoopKind = Priority.OneShot;
+                    v.LoopKind = LoopMode.OneShot;
                     v.Length = (ushort)(this.waveformViewer.SelectedIndex - this.waveformViewer.ViewOffset);
                     break;
             }
@@ -503,7 +503,7 @@ namespace App.Choices
             switch (this.playModeComboBox.SelectedIndex)
             {
                 case 1:
-                    this.previewSample.LoopKind = Priority.Loop;
+                    this.previewSample.LoopKind = LoopMode.Loop;
                     int num = this.waveformViewer.SelectedIndex - this.waveformViewer.ViewOffset;
                     if (num < 0)
                     {
@@ -512,11 +512,11 @@ namespace App.Choices
                     this.previewSample.Length = (ushort)num;
                     break;
                 case 2:
-                    this.previewSample.LoopKind = Priority.ReverseLoop;
+                    this.previewSample.LoopKind = LoopMode.ReverseLoop;
                     this.previewSample.Length = (ushort)this.waveformViewer.SelectedIndex;
                     break;
                 default:
-                    this.previewSample.LoopKind = Priority.OneShot;
+                    this.previewSample.LoopKind = LoopMode.OneShot;
                     this.previewSample.Length = (ushort)(this.waveformViewer.SelectedIndex - this.waveformViewer.ViewOffset);
                     break;
             }
@@ -642,7 +642,7 @@ namespace App.Choices
         }
 
         /// <summary>
-        /// Project size in budget units: each sample costs its Priority and each region costs its
+        /// Project size in budget units: each sample costs its RecordSize and each region costs its
         /// number of samples.
         /// </summary>
         private int CountUsedSamples()
@@ -650,7 +650,7 @@ namespace App.Choices
             int num = 0;
             foreach (WaveSample v in this.memeList.Items)
             {
-                num += v.Priority;
+                num += v.RecordSize;
             }
             foreach (SampleTrack aq in this.regionList.Items)
             {
@@ -827,11 +827,11 @@ namespace App.Choices
                     WaveSample v2 = (WaveSample)memeList.Items[i2];
                     // DataOffset is the byte position of this sample's audio within list3: 5
                     // header bytes, then one record per sample, then the audio of every earlier
-                    // region, plus StartOffset. The record size is taken as this sample's Priority
-                    // times the record count. For example, with 2 records of Priority 12, region
+                    // region, plus StartOffset. The record size is taken as this sample's RecordSize
+                    // times the record count. For example, with 2 records of RecordSize 12, region
                     // lengths [100, 200], WaveIndex 1 and StartOffset 10, the offset is 5 + 24 +
                     // 100 + 10 = 139.
-                    ushort num3 = (ushort)(5 + (ushort)v2.Priority * memeList.Items.Count);
+                    ushort num3 = (ushort)(5 + (ushort)v2.RecordSize * memeList.Items.Count);
                     for (int i3 = 0; i3 < v2.WaveIndex; i3++)
                     {
                         num3 += list[i3 + 1];
@@ -946,9 +946,9 @@ namespace App.Choices
         {
             WaveSample v = new WaveSample();
             int num = CountUsedSamples();
-            // A new sample costs its Priority in budget units, so it is refused when that much
+            // A new sample costs its RecordSize in budget units, so it is refused when that much
             // room is not left.
-            if (maxSamples - num < v.Priority)
+            if (maxSamples - num < v.RecordSize)
             {
                 MessageBox.Show(StringTable.GetString72());
                 return;
@@ -1073,7 +1073,7 @@ namespace App.Choices
             {
                 num = this.mappingComboBox.SelectedIndex;
             }
-            this.toneGenerator.CurrentNote = (Month)num;
+            this.toneGenerator.CurrentNote = (Note)num;
             this.toneGenerator.Vibrato = this.compactCheckBox.Checked;
         }
 
@@ -1084,7 +1084,7 @@ namespace App.Choices
             {
                 num = this.mappingComboBox.SelectedIndex;
             }
-            this.toneGenerator.CurrentNote = (Month)num;
+            this.toneGenerator.CurrentNote = (Note)num;
             this.toneGenerator.Vibrato = this.compactCheckBox.Checked;
         }
 
@@ -1420,9 +1420,9 @@ namespace App.Choices
             if (memeList.SelectedIndex >= 0)
             {
                 WaveSample v = (WaveSample)memeList.Items[memeList.SelectedIndex];
-                // A copy costs its Priority like a new sample, so it is refused when that much
+                // A copy costs its RecordSize like a new sample, so it is refused when that much
                 // room is not left.
-                if (maxSamples - CountUsedSamples() < v.Priority)
+                if (maxSamples - CountUsedSamples() < v.RecordSize)
                 {
                     MessageBox.Show(StringTable.GetString72());
                     return;

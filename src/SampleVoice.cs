@@ -134,10 +134,10 @@ namespace App.Choices
 						this.envelopeStage = 3;
 					}
 				}
-				Priority loopKind = this.Sample.LoopKind;
+				LoopMode loopKind = this.Sample.LoopKind;
 				switch (loopKind)
 				{
-					case Priority.OneShot:
+					case LoopMode.OneShot:
 					{
 						this.position += step;
 						// Playback ends at StartOffset + Length, or earlier if the wave data runs
@@ -162,7 +162,7 @@ namespace App.Choices
 						}
 						break;
 					}
-					case Priority.Loop:
+					case LoopMode.Loop:
 					{
 						this.position += step;
 						if (this.position >= this.Sample.Length + this.Sample.StartOffset)
@@ -195,7 +195,7 @@ namespace App.Choices
 						}
 						break;
 					}
-					case Priority.ReverseLoop:
+					case LoopMode.ReverseLoop:
 					{
 						this.position += step;
 						// Past Length + LoopEndOffset the position moves back by twice the offset.

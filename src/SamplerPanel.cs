@@ -495,7 +495,7 @@ namespace App.Choices
 					startKeyVert -= 12;
 				}
 
-				data.LowNote = (Month)startKeyVert;
+				data.LowNote = (Note)startKeyVert;
 
 				data.HighOctave = 0;
 				while(stopKeyVert > 12)
@@ -504,7 +504,7 @@ namespace App.Choices
 					stopKeyVert -= 12;
 				}
 
-				data.HighNote = (Month)stopKeyVert;
+				data.HighNote = (Note)stopKeyVert;
 
 				data.RootOctave = 0;
 				startKeyVert = -1;
@@ -525,7 +525,7 @@ namespace App.Choices
 					data.RootOctave += 1;
 					startKeyVert -= 12; 
 				}
-				data.RootNote = (Month)startKeyVert;
+				data.RootNote = (Note)startKeyVert;
 
 				// A loop end matching this string is stored as 0 rather than parsed.
 				if(loopEndTextBox.Text == StringTable.GetString86())
@@ -537,21 +537,21 @@ namespace App.Choices
 					data.LoopEndOffset = UInt16.Parse(loopEndTextBox.Text);
 				}
 
-				data.LoopKind = Priority.OneShot;
+				data.LoopKind = LoopMode.OneShot;
 				string loopText = interpolation.Text;
 				// Loop mode is found by comparing the combo text with its item strings; anything
 				// else is stored as no loop.
 				if(loopText == StringTable.GetString208())
 				{
-					data.LoopKind = Priority.Loop;
+					data.LoopKind = LoopMode.Loop;
 				}
 				else if(loopText == StringTable.GetString209())
 				{
-					data.LoopKind = Priority.ReverseLoop;
+					data.LoopKind = LoopMode.ReverseLoop;
 				}
 				else
 				{
-					data.LoopKind = Priority.OneShot;
+					data.LoopKind = LoopMode.OneShot;
 				}
 
 				data.SetDirty(false);

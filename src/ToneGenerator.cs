@@ -17,11 +17,11 @@ namespace App.Choices {
 
         double a1 = 440d;//A4 quasi auch
         /// <summary>
-        /// Indexed by (int)Month, so the enum must have exactly these twelve entries in this order;
+        /// Indexed by (int)Note, so the enum must have exactly these twelve entries in this order;
         /// index 9 is 440 Hz.
         /// </summary>
         double[] pitchtable = new double[] { 523.25, 554.37, 587.33, 622.25, 659.25, 698.46, 739.99, 783.99, 830.61, 440d, 466.16, 493.88 };
-        Month wZ = Month.January;
+        Note wZ = Note.C;
 
         double act = 0;
         bool secAudible = false;
@@ -96,7 +96,7 @@ namespace App.Choices {
 
 
 
-        public Month CurrentNote {
+        public Note CurrentNote {
             get { return wZ; }
             set {
                 wZ = value;

@@ -11,7 +11,7 @@ namespace App.Choices
 	/// </summary>
 	public class WaveSample : ICloneable
 	{
-		public int Priority = 21;
+		public int RecordSize = 21;
 
 		public ushort playbackRate = 16000;
 
@@ -31,9 +31,9 @@ namespace App.Choices
 
 		private byte volume = 0xFF;
 
-		public Priority Loop;
+		public LoopMode Loop;
 
-		public Direction Kind;
+		public BitDepth Kind;
 
 		public ushort DataOffset;
 
@@ -43,11 +43,11 @@ namespace App.Choices
 
 		private ushort loopEndOffset;
 
-		private Month lowNote;
+		private Note lowNote;
 
-		private Month highNote;
+		private Note highNote;
 
-		private Month rootNote;
+		private Note rootNote;
 
 		private bool noRetrigger;
 
@@ -92,7 +92,7 @@ namespace App.Choices
 		}
 
 		[Description("How to loop or if not to")]
-		public Priority LoopKind
+		public LoopMode LoopKind
 		{
 			get
 			{
@@ -105,7 +105,7 @@ namespace App.Choices
 		}
 
 		[Description("Sample type (8/16 bit) - 8 bit supported only now")]
-		public Direction SampleKind
+		public BitDepth SampleKind
 		{
 			get
 			{
@@ -170,7 +170,7 @@ namespace App.Choices
 		}
 
 		[Description("Lowest note NAME this sample will play on. This will be played at the base sample rate.")]
-		public Month LowNote
+		public Note LowNote
 		{
 			get
 			{
@@ -196,7 +196,7 @@ namespace App.Choices
 		}
 
 		[Description("Highest note NAME this sample will play on. ")]
-		public Month HighNote
+		public Note HighNote
 		{
 			get
 			{
@@ -235,7 +235,7 @@ namespace App.Choices
 		}
 
 		[Description("Root note for the sample. This is what note will be played at the specified sample rate.")]
-		public Month RootNote
+		public Note RootNote
 		{
 			get
 			{
@@ -451,10 +451,10 @@ namespace App.Choices
 				double trackingValue = (double) tracking;
 				trackingValue /= 16383.0;
 				this.KeyTracking = trackingValue;
-				this.HighNote = (Month) data[index++];
-				this.LowNote = (Month) data[index++];
-				this.RootNote = (Month) data[index++];
-				this.LoopKind = (Priority) data[index++];
+				this.HighNote = (Note) data[index++];
+				this.LowNote = (Note) data[index++];
+				this.RootNote = (Note) data[index++];
+				this.LoopKind = (LoopMode) data[index++];
 			}
 			catch (Exception ex)
 			{
@@ -493,17 +493,17 @@ namespace App.Choices
 			output.Add(this.LowByte(tracking));
 			switch (this.LoopKind)
 			{
-				case App.Choices.Priority.ReverseLoop:
+				case LoopMode.ReverseLoop:
 				{
 					output.Add(2);
 					break;
 				}
-				case App.Choices.Priority.Loop:
+				case LoopMode.Loop:
 				{
 					output.Add(1);
 					break;
 				}
-				case App.Choices.Priority.OneShot:
+				case LoopMode.OneShot:
 				{
 					output.Add(0);
 					break;
@@ -511,12 +511,12 @@ namespace App.Choices
 			}
 			switch (this.SampleKind)
 			{
-				case Direction.EightBit:
+				case BitDepth.EightBit:
 				{
 					output.Add(0);
 					break;
 				}
-				case Direction.SixteenBit:
+				case BitDepth.SixteenBit:
 				{
 					output.Add(1);
 					break;
@@ -528,7 +528,7 @@ namespace App.Choices
 			value = this.length;
 			// For reverse loops the written length excludes the start offset, clamped at zero. For
 			// example, length 1000 with start 200 writes 800.
-			if (this.LoopKind == App.Choices.Priority.ReverseLoop)
+			if (this.LoopKind == LoopMode.ReverseLoop)
 			{
 				int shortened = (int) value;
 				shortened -= this.StartOffset;

@@ -174,7 +174,7 @@ namespace App.Tests
             using (Harness h = new Harness())
             {
                 h.Click("OnAddMemeClick");
-                h.Samples.Items.Add(new WaveSample { LowOctave = 5, LowNote = Month.March, HighOctave = 6 });
+                h.Samples.Items.Add(new WaveSample { LowOctave = 5, LowNote = Note.D, HighOctave = 6 });
                 h.Call("UpdateSampleCount");
                 SequenceStrip strip = Harness.Get<SequenceStrip>(h.Get<SamplerPanel>("samplerPanel"), "nonVibratoSlider");
                 Assert.Equal(new[] { 0, 1, 1, 2, 2, 1, 0 }, new[] { 23, 24, 61, 62, 72, 84, 85 }.Select(k => strip.Levels[k]));

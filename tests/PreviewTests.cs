@@ -12,7 +12,7 @@ namespace App.Tests
         /// its note-on block rendered: in the next block, output j reads sample j + 2 and the
         /// envelope first updates at j = 62.
         /// </summary>
-        static SampleVoice Voice(Priority loop, ushort length, ushort loopEnd, byte decay = 0, byte sustain = 255)
+        static SampleVoice Voice(LoopMode loop, ushort length, ushort loopEnd, byte decay = 0, byte sustain = 255)
         {
             SampleTrack ramp = new SampleTrack();
             ramp.Samples.AddRange(Enumerable.Range(0, 1000).Select(i => i / 1000f));
@@ -83,7 +83,7 @@ namespace App.Tests
         [Fact]
         public void OneShotPlaysToItsLengthAfterTheEnvelopeRises()
         {
-            SampleVoice voice = Voice(Priority.OneShot, 100, 0);
+            SampleVoice voice = Voice(LoopMode.OneShot, 100, 0);
             float[] output = Render(voice, 200);
             // Attack 0 rises at once, at the first envelope update.
             Assert.Equal(0f, output[61]);
@@ -96,7 +96,7 @@ namespace App.Tests
         [Fact]
         public void LoopJumpsBackByItsLoopEndAndKeepsPlaying()
         {
-            SampleVoice voice = Voice(Priority.Loop, 100, 40);
+            SampleVoice voice = Voice(LoopMode.Loop, 100, 40);
             float[] output = Render(voice, 300);
             Assert.Equal(0.099f, output[97]);
             Assert.Equal(0.06f, output[98]);
@@ -108,7 +108,7 @@ namespace App.Tests
         [Fact]
         public void ReverseLoopReflectsPastItsLength()
         {
-            SampleVoice voice = Voice(Priority.ReverseLoop, 100, 20);
+            SampleVoice voice = Voice(LoopMode.ReverseLoop, 100, 20);
             float[] output = Render(voice, 300);
             Assert.Equal(0.1f, output[98]);
             Assert.Equal(0.09f, output[108]);
@@ -121,7 +121,7 @@ namespace App.Tests
         [Fact]
         public void EnvelopeDecaysToSustainAndReleasesAfterNoteOff()
         {
-            SampleVoice voice = Voice(Priority.Loop, 900, 800, 1, 204);
+            SampleVoice voice = Voice(LoopMode.Loop, 900, 800, 1, 204);
             // Rate 1 moves the level 1/16 an update: decay from 1.0 stops at sustain 0.8 after
             // four updates.
             float[] output = Render(voice, 64 * 6);
@@ -142,7 +142,7 @@ namespace App.Tests
             tone.Read(buffer, 0, buffer.Length);
             Assert.All(buffer, s => Assert.Equal(0, s));
 
-            tone.CurrentNote = Month.October;
+            tone.CurrentNote = Note.A;
             tone.Vibrato = true;
             tone.Read(buffer, 0, buffer.Length);
             // 440 Hz: the first sample is sin(2π·440/48000) plus the phase over 12, divided by 8.

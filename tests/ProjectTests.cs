@@ -36,7 +36,7 @@ namespace App.Tests
                 Assert.Equal(Harness.Track(100).Samples, region.Samples);
                 Assert.Equal(new object[] { "t", 0, 22050 }, new object[] { region.Name, region.Index, region.SampleRate });
                 WaveSample sample = (WaveSample)h.Samples.Items.Cast<object>().Single();
-                Assert.Equal(Priority.ReverseLoop, sample.LoopKind);
+                Assert.Equal(LoopMode.ReverseLoop, sample.LoopKind);
                 Assert.Equal(80, sample.Length);
                 Assert.Equal("Drums", h.Get<TextBox>("bankNameTextBox").Text);
                 Assert.Equal("121T7532768T76", h.Get<Label>("sampleCountLabel").Text);

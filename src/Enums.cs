@@ -4,7 +4,7 @@ namespace App.Choices
     /// Underlying values follow declaration order from zero, so reordering members changes any
     /// stored or cast numbers.
     /// </summary>
-    public enum Direction
+    public enum BitDepth
     {
         EightBit,
         SixteenBit
@@ -15,7 +15,7 @@ namespace App.Choices
         Disabled,
         Enabled
     }
-    public enum Priority
+    public enum LoopMode
     {
         OneShot,
         Loop,
@@ -23,21 +23,21 @@ namespace App.Choices
     }
 
     /// <summary>
-    /// January is zero, not one.
+    /// C is zero, not one.
     /// </summary>
-    public enum Month
+    public enum Note
     {
-        January,
-        February,
-        March,
-        April,
-        May,
-        June,
-        July,
-        August,
-        September,
-        October,
-        November,
-        December
+        C,
+        CSharp,
+        D,
+        DSharp,
+        E,
+        F,
+        FSharp,
+        G,
+        GSharp,
+        A,
+        ASharp,
+        B
     }
 }
