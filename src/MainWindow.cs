@@ -51,8 +51,8 @@ namespace App.Choices
         private WaveformViewer waveformViewer;
         private Panel samplerTitlePanel;
         private Panel samplerToolbarPanel;
-        private ComboBox mappingComboBox;
-        private CheckBox compactCheckBox;
+        private ComboBox referenceNoteComboBox;
+        private CheckBox referenceToneCheckBox;
         private Panel memeListPanel;
         private ListBox memeList;
         private Panel regionListPanel;
@@ -227,19 +227,19 @@ namespace App.Choices
             this.dataFormatComboBox.Items.Add((object)StringTable.GetString48());
             this.dataFormatComboBox.Items.Add((object)StringTable.GetString49());
             this.dataFormatComboBox.SelectedIndex = 0;
-            this.mappingComboBox.Items.Add((object)StringTable.GetString50());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString51());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString52());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString53());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString54());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString55());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString56());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString57());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString58());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString59());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString60());
-            this.mappingComboBox.Items.Add((object)StringTable.GetString61());
-            this.mappingComboBox.Text = StringTable.GetString50();
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString50());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString51());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString52());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString53());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString54());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString55());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString56());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString57());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString58());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString59());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString60());
+            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString61());
+            this.referenceNoteComboBox.Text = StringTable.GetString50();
             this.samplerPanel.NoteList = regionList;
             try
             {
@@ -1063,29 +1063,29 @@ namespace App.Choices
         }
 
         /// <summary>
-        /// Both handlers push the same pair to the generator. The mapping falls back to index 0
+        /// Both handlers push the same pair to the generator. The note falls back to index 0
         /// when nothing is selected.
         /// </summary>
-        private void OnCompactChanged(object sender, EventArgs e)
+        private void OnReferenceToneChanged(object sender, EventArgs e)
         {
             int num = 0;
-            if (this.mappingComboBox.SelectedIndex >= 0)
+            if (this.referenceNoteComboBox.SelectedIndex >= 0)
             {
-                num = this.mappingComboBox.SelectedIndex;
+                num = this.referenceNoteComboBox.SelectedIndex;
             }
             this.toneGenerator.CurrentNote = (Note)num;
-            this.toneGenerator.Vibrato = this.compactCheckBox.Checked;
+            this.toneGenerator.ReferenceTone = this.referenceToneCheckBox.Checked;
         }
 
-        private void OnMappingChanged(object sender, EventArgs e)
+        private void OnReferenceNoteChanged(object sender, EventArgs e)
         {
             int num = 0;
-            if (this.mappingComboBox.SelectedIndex >= 0)
+            if (this.referenceNoteComboBox.SelectedIndex >= 0)
             {
-                num = this.mappingComboBox.SelectedIndex;
+                num = this.referenceNoteComboBox.SelectedIndex;
             }
             this.toneGenerator.CurrentNote = (Note)num;
-            this.toneGenerator.Vibrato = this.compactCheckBox.Checked;
+            this.toneGenerator.ReferenceTone = this.referenceToneCheckBox.Checked;
         }
 
         private void OnSaveBankClick(object sender, EventArgs e)
@@ -1495,8 +1495,8 @@ namespace App.Choices
             editPanel = new Panel();
             samplerTitlePanel = new Panel();
             samplerToolbarPanel = new Panel();
-            mappingComboBox = new ComboBox();
-            compactCheckBox = new CheckBox();
+            referenceNoteComboBox = new ComboBox();
+            referenceToneCheckBox = new CheckBox();
             memeListPanel = new Panel();
             memeList = new ListBox();
             wavePanel = new Panel();
@@ -1837,30 +1837,30 @@ namespace App.Choices
             samplerToolbarPanel.Controls.Add(loadMemeButton);
             samplerToolbarPanel.Controls.Add(removeMemeButton);
             samplerToolbarPanel.Controls.Add(newMemeButton);
-            samplerToolbarPanel.Controls.Add(mappingComboBox);
-            samplerToolbarPanel.Controls.Add(compactCheckBox);
+            samplerToolbarPanel.Controls.Add(referenceNoteComboBox);
+            samplerToolbarPanel.Controls.Add(referenceToneCheckBox);
             samplerToolbarPanel.Dock = DockStyle.Top;
             samplerToolbarPanel.Location = new Point(164, 0);
             samplerToolbarPanel.Name = StringTable.GetString196();
             samplerToolbarPanel.Size = new Size(611, 41);
             samplerToolbarPanel.TabIndex = 5;
-            mappingComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            mappingComboBox.FormattingEnabled = true;
-            mappingComboBox.Location = new Point(533, 11);
-            mappingComboBox.Name = StringTable.GetString197();
-            mappingComboBox.Size = new Size(69, 21);
-            mappingComboBox.TabIndex = 10;
-            mappingComboBox.SelectedIndexChanged += new EventHandler(this.OnMappingChanged);
-            compactCheckBox.AutoSize = true;
-            compactCheckBox.ForeColor = Color.FromArgb(224, 224, 224);
-            compactCheckBox.Location = new Point(395, 13);
-            compactCheckBox.Name = StringTable.GetString198();
-            compactCheckBox.Size = new Size(130, 17);
-            compactCheckBox.TabIndex = 9;
-            compactCheckBox.Text = StringTable.GetString199();
-            toolTip.SetToolTip(compactCheckBox, StringTable.GetString200());
-            compactCheckBox.UseVisualStyleBackColor = true;
-            compactCheckBox.CheckedChanged += new EventHandler(this.OnCompactChanged);
+            referenceNoteComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            referenceNoteComboBox.FormattingEnabled = true;
+            referenceNoteComboBox.Location = new Point(533, 11);
+            referenceNoteComboBox.Name = StringTable.GetString197();
+            referenceNoteComboBox.Size = new Size(69, 21);
+            referenceNoteComboBox.TabIndex = 10;
+            referenceNoteComboBox.SelectedIndexChanged += new EventHandler(this.OnReferenceNoteChanged);
+            referenceToneCheckBox.AutoSize = true;
+            referenceToneCheckBox.ForeColor = Color.FromArgb(224, 224, 224);
+            referenceToneCheckBox.Location = new Point(395, 13);
+            referenceToneCheckBox.Name = StringTable.GetString198();
+            referenceToneCheckBox.Size = new Size(130, 17);
+            referenceToneCheckBox.TabIndex = 9;
+            referenceToneCheckBox.Text = StringTable.GetString199();
+            toolTip.SetToolTip(referenceToneCheckBox, StringTable.GetString200());
+            referenceToneCheckBox.UseVisualStyleBackColor = true;
+            referenceToneCheckBox.CheckedChanged += new EventHandler(this.OnReferenceToneChanged);
             memeListPanel.BackColor = Color.FromArgb(64, 64, 64);
             memeListPanel.BorderStyle = BorderStyle.FixedSingle;
             memeListPanel.Controls.Add(memeList);

@@ -15,16 +15,16 @@ namespace App.Choices {
 
         public SampleVoice synth = new SampleVoice();
 
-        double a1 = 440d;//A4 quasi auch
+        double frequency = 440d;//A4 quasi auch
         /// <summary>
         /// Indexed by (int)Note, so the enum must have exactly these twelve entries in this order;
         /// index 9 is 440 Hz.
         /// </summary>
         double[] pitchtable = new double[] { 523.25, 554.37, 587.33, 622.25, 659.25, 698.46, 739.99, 783.99, 830.61, 440d, 466.16, 493.88 };
-        Note wZ = Note.C;
+        Note note = Note.C;
 
-        double act = 0;
-        bool secAudible = false;
+        double phase = 0;
+        bool referenceTone = false;
 
         public ToneGenerator() { 
             Logger.Log(StringTable.GetString0());
@@ -36,7 +36,7 @@ namespace App.Choices {
             synth.RenderBlock(ref samples, sampleCount);
             for (int i = 0; i < sampleCount; i++) {
                 float sample = samples[i];
-                if (Vibrato) {
+                if (ReferenceTone) {
 
                     // Scales the voice down so the added tone still fits; unscaled, sample plus up
                     // to about 0.25 could pass 1.0 and wrap on the short cast.
@@ -44,17 +44,17 @@ namespace App.Choices {
 
                     // Phase step per sample at 48000 Hz, e.g. 440 Hz gives about 0.0576 rad,
                     // wrapped back into 0..2π.
-                    act += a1 * 2d * Math.PI / 48000;
-                    if (act >= 2d * Math.PI) {
-                        act -= 2d * Math.PI;
+                    phase += frequency * 2d * Math.PI / 48000;
+                    if (phase >= 2d * Math.PI) {
+                        phase -= 2d * Math.PI;
                     }
-                    double xsinx = Math.Sin(act);
+                    double tone = Math.Sin(phase);
                     // Adds a ramp of phase/12, up to about 0.52, so the tone is a sine plus a
                     // sawtooth, then divided by 8.
-                    xsinx = xsinx + act / 12;
-                    xsinx = xsinx / 8;
+                    tone = tone + phase / 12;
+                    tone = tone / 8;
 
-                    sample = sample + (float)xsinx;
+                    sample = sample + (float)tone;
 
                 }
 
@@ -97,18 +97,18 @@ namespace App.Choices {
 
 
         public Note CurrentNote {
-            get { return wZ; }
+            get { return note; }
             set {
-                wZ = value;
-                // Changing the note retunes a1 at once, while the running phase is kept.
-                a1 = pitchtable[(int)wZ];
+                note = value;
+                // Changing the note retunes the frequency at once, while the running phase is kept.
+                frequency = pitchtable[(int)note];
             }
         }
 
 
-        public bool Vibrato {
-            get { return secAudible; }
-            set { secAudible = value; }
+        public bool ReferenceTone {
+            get { return referenceTone; }
+            set { referenceTone = value; }
         }
     }
 }

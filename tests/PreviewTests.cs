@@ -143,7 +143,7 @@ namespace App.Tests
             Assert.All(buffer, s => Assert.Equal(0, s));
 
             tone.CurrentNote = Note.A;
-            tone.Vibrato = true;
+            tone.ReferenceTone = true;
             tone.Read(buffer, 0, buffer.Length);
             // 440 Hz: the first sample is sin(2π·440/48000) plus the phase over 12, divided by 8.
             double phase = 440 * 2 * System.Math.PI / 48000;
