@@ -18,7 +18,7 @@ namespace App.Choices
         public delegate void ResultHandler(SampleTrack sampleTrack, bool showResult);
         private ResultHandler DownSampleExSignalled; //event
 
-        public ChannelSettings Wave;
+        public WaveData Wave;
         private double maxNLimit;
         public int MaxSamples = 32768;
 
@@ -60,7 +60,7 @@ namespace App.Choices
                 fileNameInfoLabel.Text = StringTable.GetString265();
             }
 
-            channelsInfoLabel.Text = Wave.Channel.ToString();
+            channelsInfoLabel.Text = Wave.Channels.ToString();
 
             if (Wave.Frames == null)
             {
@@ -78,8 +78,8 @@ namespace App.Choices
                 }
             }
             
-            sampleRateInInfoLabel.Text = Wave.Start.ToString();
-            sampleRateInInfoLabel2.Text = Wave.Length.ToString();
+            sampleRateInInfoLabel.Text = Wave.SampleRate.ToString();
+            sampleRateInInfoLabel2.Text = Wave.BitsPerSample.ToString();
             
 
             downRadioButton.Enabled = true;
@@ -90,7 +90,7 @@ namespace App.Choices
             qualityRadioButton.Enabled = true;
             // A mix or second channel needs more than one channel, so those choices are disabled
             // for one.
-            if (Wave.Channel == 1)
+            if (Wave.Channels == 1)
             {
                 sketchRadioButton.Enabled = false;
                 qualityRadioButton.Enabled = false;
@@ -242,7 +242,7 @@ namespace App.Choices
                 if (qualityRadioButton.Checked)
                 {
                     // Picks the second channel; only reachable when the option was enabled, i.e.
-                    // Channel is not 1.
+                    // Channels is not 1.
                     HChannel = 1;
                 }
                 for (int i = 0; i < Wave.Frames[HChannel].Count; i++)
@@ -363,7 +363,7 @@ namespace App.Choices
             // Only true when no thinning took place, so the input rate is kept.
             if (OLength < NLimitW)
             {
-                newWave.SampleRate = Wave.Start;
+                newWave.SampleRate = Wave.SampleRate;
             }
             else
             {
@@ -373,7 +373,7 @@ namespace App.Choices
                 double factor = OLength / NLimitW;
                 if (factor > 0)
                 {
-                    sr = Wave.Start;
+                    sr = Wave.SampleRate;
                     sr /= factor;
                     newWave.SampleRate = (int)sr;
                 }

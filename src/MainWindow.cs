@@ -153,7 +153,7 @@ namespace App.Choices
                 WavReader decoder = new WavReader();
                 // A null wave means the load failed. A wave returned together with a non-null
                 // error is shown as a warning, and the import goes on.
-                ChannelSettings wave = decoder.LoadWave(openFileDialog.FileName, ref error);
+                WaveData wave = decoder.LoadWave(openFileDialog.FileName, ref error);
                 if (wave == null)
                 {
                     MessageBox.Show(StringTable.GetString44() + error);
@@ -339,7 +339,7 @@ namespace App.Choices
                         // Room is reserved for the sample entry that the import may add, on top of
                         // the audio itself.
                         importForm.MaxSamples -= header.RecordSize;
-                        ChannelSettings ar = new ChannelSettings();
+                        WaveData ar = new WaveData();
                         // The raw samples are wrapped as a single-frame list, which the import
                         // dialog takes as its wave.
                         ar.Frames.Clear();
@@ -349,10 +349,10 @@ namespace App.Choices
                             ar.Frames[0].Add((double)track.Samples[l]);
                         }
                         ar.Name = openFileDialog.FileName;
-                        ar.Length = 8;
-                        ar.Channel = 1;
-                        ar.Start = 16000;
-                        ar.Gain = track.Samples.Count;
+                        ar.BitsPerSample = 8;
+                        ar.Channels = 1;
+                        ar.SampleRate = 16000;
+                        ar.FrameCount = track.Samples.Count;
                         importForm.Wave = ar;
                         importForm.AddResultHandler(new DownSampleForm.ResultHandler(this.OnWaveImported));
                         importForm.ShowDialog();

@@ -41,9 +41,9 @@ namespace App.Tests
             string dir = System.IO.Path.GetTempPath();
             string path16 = System.IO.Path.Combine(dir, Guid.NewGuid() + ".wav");
             System.IO.File.WriteAllBytes(path16, Wav.Make(1, 2, 44100, 16, Wav.Pcm16(16384, -32768, 0, 32767)));
-            ChannelSettings wave = reader.LoadWave(path16, ref error);
+            WaveData wave = reader.LoadWave(path16, ref error);
             Assert.Null(error);
-            Assert.Equal(new[] { 2, 44100, 16 }, new[] { wave.Channel, wave.Start, wave.Length });
+            Assert.Equal(new[] { 2, 44100, 16 }, new[] { wave.Channels, wave.SampleRate, wave.BitsPerSample });
             Assert.Equal(new[] { 0.5, 0 }, wave.Frames[0]);
             Assert.Equal(new[] { -1, 32767 / 32768d }, wave.Frames[1]);
 
@@ -88,14 +88,14 @@ namespace App.Tests
 
             System.IO.File.WriteAllBytes(path, Wav.Make(1, 3, 8000, 8, new byte[] { 0, 128, 255 }));
             string warning = null;
-            ChannelSettings wave = reader.LoadWave(path, ref warning);
+            WaveData wave = reader.LoadWave(path, ref warning);
             Assert.Equal("T345" + 3 + "T346", warning);
             Assert.Equal(3, wave.Frames.Count);
             System.IO.File.Delete(path);
         }
 
         /// <summary>Runs the import dialog on a wave and returns the track it hands on.</summary>
-        static SampleTrack RunDialog(ChannelSettings wave, int maxSamples, Action<DownSampleForm> choose)
+        static SampleTrack RunDialog(WaveData wave, int maxSamples, Action<DownSampleForm> choose)
         {
             SampleTrack result = null;
             using (DownSampleForm dialog = new DownSampleForm())
@@ -111,9 +111,9 @@ namespace App.Tests
             return result;
         }
 
-        static ChannelSettings Stereo(double[] left, double[] right)
+        static WaveData Stereo(double[] left, double[] right)
         {
-            ChannelSettings wave = new ChannelSettings { Name = "/x/a.wav", Channel = 2, Start = 22050, Length = 16 };
+            WaveData wave = new WaveData { Name = "/x/a.wav", Channels = 2, SampleRate = 22050, BitsPerSample = 16 };
             wave.Frames.Add(left.ToList());
             wave.Frames.Add(right.ToList());
             return wave;
@@ -128,7 +128,7 @@ namespace App.Tests
             Assert.Equal(new[] { -0.1f, 0.75f }, pick("qualityRadioButton").Samples);
             Assert.Equal(new[] { 0.2f, 0.5f }, pick("sketchRadioButton").Samples);
 
-            ChannelSettings mono = new ChannelSettings { Name = "m", Channel = 1, Start = 8000, Length = 8 };
+            WaveData mono = new WaveData { Name = "m", Channels = 1, SampleRate = 8000, BitsPerSample = 8 };
             mono.Frames.Add(new List<double> { 0.1 });
             SampleTrack track = RunDialog(mono, 32768, d =>
             {

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 namespace App.Choices
 {
     /// <summary>
-    /// Plain container for one channel's settings; the setters do no validation, so Start, Length,
-    /// Gain and Order accept any integer including negatives.
+    /// Plain container for a decoded wave, its format and its frames; the setters do no validation,
+    /// so SampleRate, BitsPerSample, FrameCount and Order accept any integer including negatives.
     /// </summary>
-    public class ChannelSettings
+    public class WaveData
     {
         public string Name
         {
@@ -20,51 +20,51 @@ namespace App.Choices
             }
         }
 
-        public int Channel
+        public int Channels
         {
             get
             {
-                return _Channel;
+                return _Channels;
             }
             set
             {
-                _Channel = value;
+                _Channels = value;
             }
         }
 
-        public int Start
+        public int SampleRate
         {
             get
             {
-                return _Start;
+                return _SampleRate;
             }
             set
             {
-                _Start = value;
+                _SampleRate = value;
             }
         }
 
-        public int Length
+        public int BitsPerSample
         {
             get
             {
-                return _Length;
+                return _BitsPerSample;
             }
             set
             {
-                _Length = value;
+                _BitsPerSample = value;
             }
         }
 
-        public int Gain
+        public int FrameCount
         {
             get
             {
-                return _Gain;
+                return _FrameCount;
             }
             set
             {
-                _Gain = value;
+                _FrameCount = value;
             }
         }
 
@@ -86,10 +86,10 @@ namespace App.Choices
 
         // zuweisung der zugrundeliegenden werte
         string _Name;
-        int _Channel;
-        int _Start;
-        int _Length;
-        int _Gain;
+        int _Channels;
+        int _SampleRate;
+        int _BitsPerSample;
+        int _FrameCount;
         int _Order;
 
         // liste die die frames hält

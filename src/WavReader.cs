@@ -37,9 +37,9 @@ namespace App.Choices
 
     class WavReader
     {
-        public ChannelSettings LoadWave(string path, ref string error)
+        public WaveData LoadWave(string path, ref string error)
         {
-            ChannelSettings newWave;
+            WaveData newWave;
             BinaryReader BReader;
             try
             {
@@ -53,7 +53,7 @@ namespace App.Choices
             
             try
             {
-                newWave = new ChannelSettings();
+                newWave = new WaveData();
                 newWave.Name = path;
                 // 44 bytes is the smallest header this reader needs before any sample data.
                 if (BReader.BaseStream.Length < 44)
@@ -161,11 +161,9 @@ namespace App.Choices
 
                 int DataSize = IntegerOperation(ref BReader, 4);
                 
-                // Bits, sample rate and channel count are stored through Length, Start and
-                // Channel; the dialog reads them back through the same names.
-                newWave.Length = Bits;
-                newWave.Start = SampleRate;
-                newWave.Channel = Channels;
+                newWave.BitsPerSample = Bits;
+                newWave.SampleRate = SampleRate;
+                newWave.Channels = Channels;
 
                 bool IGot = false;
                 if (Bits == 8 || Bits == 16)
