@@ -53,8 +53,8 @@ namespace App.Choices
         private Panel samplerToolbarPanel;
         private ComboBox referenceNoteComboBox;
         private CheckBox referenceToneCheckBox;
-        private Panel memeListPanel;
-        private ListBox memeList;
+        private Panel sampleListPanel;
+        private ListBox sampleList;
         private Panel regionListPanel;
         private ListBox regionList;
         private ProgressBar sampleProgress;
@@ -87,9 +87,9 @@ namespace App.Choices
         private EmbossedButton addSelectionButton;
         private EmbossedButton addRegionButton;
         private EmbossedButton playButton;
-        private EmbossedButton newMemeButton;
-        private EmbossedButton loadMemeButton;
-        private EmbossedButton removeMemeButton;
+        private EmbossedButton newSampleButton;
+        private EmbossedButton loadSampleButton;
+        private EmbossedButton removeSampleButton;
         private EmbossedButton waveViewButton;
         private EmbossedButton editViewButton;
         private EmbossedButton infoViewButton;
@@ -114,12 +114,12 @@ namespace App.Choices
         private EmbossedLabel regionTitleLabel;
         private ContextMenuStrip regionContextMenu;
         private ToolStripMenuItem removeRegionContextItem;
-        private ContextMenuStrip memeContextMenu;
-        private ToolStripMenuItem removeMemeContextItem;
-        private ToolStripMenuItem duplicateMemeMenuItem;
+        private ContextMenuStrip sampleContextMenu;
+        private ToolStripMenuItem removeSampleContextItem;
+        private ToolStripMenuItem duplicateSampleMenuItem;
         private RadioButton allOutputsRadio;
-        private Panel memeTitlePanel;
-        private EmbossedLabel memeTitleLabel;
+        private Panel sampleTitlePanel;
+        private EmbossedLabel sampleTitleLabel;
         private double playbackRate = 1.0;
         private ToneGenerator toneGenerator = new ToneGenerator();
         private WaveSample previewSample = new WaveSample();
@@ -208,7 +208,7 @@ namespace App.Choices
                 if (autoAdd)
                 {
                     OnAddRegionButtonClick((object)this, (EventArgs)null);
-                    OnAddMemeFromSelectionClick((object)this, (EventArgs)null);
+                    OnAddSampleFromSelectionClick((object)this, (EventArgs)null);
                 }
             }
         }
@@ -400,7 +400,7 @@ namespace App.Choices
             }
         }
 
-        private void OnAddMemeFromSelectionClick(object sender, EventArgs e)
+        private void OnAddSampleFromSelectionClick(object sender, EventArgs e)
         {
             if (this.regionList.SelectedIndex >= 0)
             {
@@ -414,17 +414,17 @@ namespace App.Choices
                     MessageBox.Show(StringTable.GetString72());
                     return;
                 }
-                memeList.Items.Add((object)v);
+                sampleList.Items.Add((object)v);
                 Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
-                Invoke((Delegate)new MethodInvoker(SelectLastMeme));
+                Invoke((Delegate)new MethodInvoker(SelectLastSample));
             }
         }
 
-        private void SelectLastMeme()
+        private void SelectLastSample()
         {
-            if (memeList.Items.Count > 0 && this.samplerPanel.IsHandleCreated)
+            if (sampleList.Items.Count > 0 && this.samplerPanel.IsHandleCreated)
             {
-                this.memeList.SelectedIndex = this.memeList.Items.Count - 1;
+                this.sampleList.SelectedIndex = this.sampleList.Items.Count - 1;
             }
         }
 
@@ -648,7 +648,7 @@ namespace App.Choices
         private int CountUsedSamples()
         {
             int num = 0;
-            foreach (WaveSample v in this.memeList.Items)
+            foreach (WaveSample v in this.sampleList.Items)
             {
                 num += v.RecordSize;
             }
@@ -718,16 +718,16 @@ namespace App.Choices
                 }
             }
             regionList.Refresh();
-            memeList.Refresh();
+            sampleList.Refresh();
         }
 
         private void OnRemoveRegionClick(object sender, EventArgs e)
         {
             if (this.regionList.SelectedIndex >= 0)
             {
-                for (int i = 0; i < memeList.Items.Count; i++)
+                for (int i = 0; i < sampleList.Items.Count; i++)
                 {
-                    WaveSample v = (WaveSample)memeList.Items[i];
+                    WaveSample v = (WaveSample)sampleList.Items[i];
                     // Samples that pointed at the removed region get 255, which means unassigned.
                     // Samples after it move down one, to follow RemoveAt shifting the list. The <
                     // 255 test keeps a marker set just above from being decremented. For example,
@@ -742,7 +742,7 @@ namespace App.Choices
                     }
                     // Assigning the item back makes the ListBox redraw its text with the changed
                     // index.
-                    memeList.Items[i] = (object)v;
+                    sampleList.Items[i] = (object)v;
                 }
                 this.regionList.Items.RemoveAt(this.regionList.SelectedIndex);
                 if (this.IsHandleCreated)
@@ -776,11 +776,11 @@ namespace App.Choices
             }
         }
 
-        private void OnMemeSelected(object sender, EventArgs e)
+        private void OnSampleSelected(object sender, EventArgs e)
         {
-            if (memeList.SelectedIndex >= 0)
+            if (sampleList.SelectedIndex >= 0)
             {
-                WaveSample v = (WaveSample)memeList.SelectedItem;
+                WaveSample v = (WaveSample)sampleList.SelectedItem;
                 this.samplerPanel.RequestShowPatch(v);
                 this.samplerPanel.ControlsEnabled = true;
             }
@@ -821,17 +821,17 @@ namespace App.Choices
                 list3.Add(71);
                 list3.Add(86);
                 list3.Add(49);
-                list3.Add((byte)this.memeList.Items.Count);
-                for (int i2 = 0; i2 < this.memeList.Items.Count; i2++)
+                list3.Add((byte)this.sampleList.Items.Count);
+                for (int i2 = 0; i2 < this.sampleList.Items.Count; i2++)
                 {
-                    WaveSample v2 = (WaveSample)memeList.Items[i2];
+                    WaveSample v2 = (WaveSample)sampleList.Items[i2];
                     // DataOffset is the byte position of this sample's audio within list3: 5
                     // header bytes, then one record per sample, then the audio of every earlier
                     // region, plus StartOffset. The record size is taken as this sample's RecordSize
                     // times the record count. For example, with 2 records of RecordSize 12, region
                     // lengths [100, 200], WaveIndex 1 and StartOffset 10, the offset is 5 + 24 +
                     // 100 + 10 = 139.
-                    ushort num3 = (ushort)(5 + (ushort)v2.RecordSize * memeList.Items.Count);
+                    ushort num3 = (ushort)(5 + (ushort)v2.RecordSize * sampleList.Items.Count);
                     for (int i3 = 0; i3 < v2.WaveIndex; i3++)
                     {
                         num3 += list[i3 + 1];
@@ -901,19 +901,19 @@ namespace App.Choices
 
         private void OnSamplerChanged()
         {
-            if (this.memeList.SelectedIndex >= 0)
+            if (this.sampleList.SelectedIndex >= 0)
             {
                 string error = StringTable.GetString86();
                 WaveSample v = this.samplerPanel.ReadPatch(ref error, false);
                 // A null patch leaves the stored sample unchanged.
                 if (v != null)
                 {
-                    this.memeList.Items[this.memeList.SelectedIndex] = v;
+                    this.sampleList.Items[this.sampleList.SelectedIndex] = v;
                 }
             }
         }
 
-        private void OnLoadMemeClick(object sender, EventArgs e)
+        private void OnLoadSampleClick(object sender, EventArgs e)
         {
             if (this.regionList.SelectedIndex >= 0)
             {
@@ -935,14 +935,14 @@ namespace App.Choices
                 v.LoopEndOffset = v.Length;
                 this.samplerPanel.RequestShowPatch(v);
                 // When no sample is selected the patch is only displayed, not stored.
-                if (this.memeList.SelectedIndex >= 0)
+                if (this.sampleList.SelectedIndex >= 0)
                 {
-                    this.memeList.Items[this.memeList.SelectedIndex] = v;
+                    this.sampleList.Items[this.sampleList.SelectedIndex] = v;
                 }
             }
         }
 
-        private void OnAddMemeClick(object sender, EventArgs e)
+        private void OnAddSampleClick(object sender, EventArgs e)
         {
             WaveSample v = new WaveSample();
             int num = CountUsedSamples();
@@ -953,7 +953,7 @@ namespace App.Choices
                 MessageBox.Show(StringTable.GetString72());
                 return;
             }
-            memeList.Items.Add(v);
+            sampleList.Items.Add(v);
             Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
         }
 
@@ -964,7 +964,7 @@ namespace App.Choices
             {
                 array[i] = 0;
             }
-            foreach (WaveSample v in this.memeList.Items)
+            foreach (WaveSample v in this.sampleList.Items)
             {
                 // The note index is octave × 12 + note. For example, octave 2 note 0 to octave 3
                 // note 11 covers 24..47. Each slot counts how many samples cover that note, with
@@ -1011,13 +1011,13 @@ namespace App.Choices
             }
         }
 
-        private void OnRemoveMemeClick(object sender, EventArgs e)
+        private void OnRemoveSampleClick(object sender, EventArgs e)
         {
             try
             {
-                if (this.memeList.SelectedIndex >= 0)
+                if (this.sampleList.SelectedIndex >= 0)
                 {
-                    this.memeList.Items.RemoveAt(this.memeList.SelectedIndex);
+                    this.sampleList.Items.RemoveAt(this.sampleList.SelectedIndex);
                     // After removal nothing is selected, so the sampler controls are disabled.
                     this.samplerPanel.ControlsEnabled = false;
                     if (this.IsHandleCreated)
@@ -1097,9 +1097,9 @@ namespace App.Choices
                 SampleBankFile q = new SampleBankFile();
                 List<WaveSample> list = new List<WaveSample>();
                 List<SampleTrack> list2 = new List<SampleTrack>();
-                for (int i = 0; i < this.memeList.Items.Count; i++)
+                for (int i = 0; i < this.sampleList.Items.Count; i++)
                 {
-                    list.Add((WaveSample)memeList.Items[i]);
+                    list.Add((WaveSample)sampleList.Items[i]);
                 }
                 for (int j = 0; j < this.regionList.Items.Count; j++)
                 {
@@ -1153,16 +1153,16 @@ namespace App.Choices
             }
         }
 
-        private void RestoreProject(List<WaveSample> memes, List<SampleTrack> regions, string filename)
+        private void RestoreProject(List<WaveSample> samples, List<SampleTrack> regions, string filename)
         {
             try
             {
-                this.memeList.Items.Clear();
+                this.sampleList.Items.Clear();
                 this.regionList.Items.Clear();
                 int num = 0;
-                while (num < memes.Count)
+                while (num < samples.Count)
                 {
-                    this.memeList.Items.Add((object)memes[num]);
+                    this.sampleList.Items.Add((object)samples[num]);
                     num++;
                 }
                 int num2 = 0;
@@ -1215,14 +1215,14 @@ namespace App.Choices
                 MessageBox.Show(StringTable.GetString92());
                 return;
             }
-            if (memeList.Items.Count <= 0)
+            if (sampleList.Items.Count <= 0)
             {
                 MessageBox.Show(StringTable.GetString93());
                 return;
             }
-            for (int i = 0; i < this.memeList.Items.Count; i++)
+            for (int i = 0; i < this.sampleList.Items.Count; i++)
             {
-                WaveSample v = (WaveSample)memeList.Items[i];
+                WaveSample v = (WaveSample)sampleList.Items[i];
                 // 255 marks a sample whose region was removed, and such a sample cannot be
                 // exported.
                 if (v.WaveIndex == 255)
@@ -1348,7 +1348,7 @@ namespace App.Choices
         {
             if (MessageBox.Show(StringTable.GetString110(), StringTable.GetString111(), MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                memeList.Items.Clear();
+                sampleList.Items.Clear();
                 regionList.Items.Clear();
                 // The voice is stopped before previewSample and currentTrack are replaced, so it
                 // is not left playing discarded data.
@@ -1391,35 +1391,35 @@ namespace App.Choices
             }
         }
 
-        private void OnMemeContextRemoveClick(object sender, EventArgs e)
+        private void OnSampleContextRemoveClick(object sender, EventArgs e)
         {
-            OnRemoveMemeClick((object)null, (EventArgs)null);
+            OnRemoveSampleClick((object)null, (EventArgs)null);
         }
 
-        private void OnMemeListMouseDown(object sender, MouseEventArgs e)
+        private void OnSampleListMouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right)
             {
-                int num = memeList.IndexFromPoint(e.Location);
+                int num = sampleList.IndexFromPoint(e.Location);
                 if (num != -1)
                 {
                     // The context menu is attached only when the right-click lands on an item, so
                     // empty space shows no menu.
-                    memeList.SelectedIndex = num;
-                    memeList.ContextMenuStrip = memeContextMenu;
+                    sampleList.SelectedIndex = num;
+                    sampleList.ContextMenuStrip = sampleContextMenu;
                 }
                 else
                 {
-                    memeList.ContextMenuStrip = null;
+                    sampleList.ContextMenuStrip = null;
                 }
             }
         }
 
-        private void OnDuplicateMemeClick(object sender, EventArgs e)
+        private void OnDuplicateSampleClick(object sender, EventArgs e)
         {
-            if (memeList.SelectedIndex >= 0)
+            if (sampleList.SelectedIndex >= 0)
             {
-                WaveSample v = (WaveSample)memeList.Items[memeList.SelectedIndex];
+                WaveSample v = (WaveSample)sampleList.Items[sampleList.SelectedIndex];
                 // A copy costs its RecordSize like a new sample, so it is refused when that much
                 // room is not left.
                 if (maxSamples - CountUsedSamples() < v.RecordSize)
@@ -1428,7 +1428,7 @@ namespace App.Choices
                     return;
                 }
                 // A clone, so editing the copy does not change the original.
-                memeList.Items.Add(v.Clone());
+                sampleList.Items.Add(v.Clone());
                 Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
             }
         }
@@ -1466,7 +1466,7 @@ namespace App.Choices
             addRegionMenuItem = new ToolStripMenuItem();
             truncateAndAddMenuItem = new ToolStripMenuItem();
             removeRegionMenuItem = new ToolStripMenuItem();
-            duplicateMemeMenuItem = new ToolStripMenuItem();
+            duplicateSampleMenuItem = new ToolStripMenuItem();
             synthMenu = new ToolStripMenuItem();
             outputDeviceMenuItem = new ToolStripMenuItem();
             deviceComboBox = new ToolStripComboBox();
@@ -1497,8 +1497,8 @@ namespace App.Choices
             samplerToolbarPanel = new Panel();
             referenceNoteComboBox = new ComboBox();
             referenceToneCheckBox = new CheckBox();
-            memeListPanel = new Panel();
-            memeList = new ListBox();
+            sampleListPanel = new Panel();
+            sampleList = new ListBox();
             wavePanel = new Panel();
             playControlsPanel = new Panel();
             playbackRateTrackBar = new TrackBar();
@@ -1510,8 +1510,8 @@ namespace App.Choices
             toolTip = new ToolTip(components);
             regionContextMenu = new ContextMenuStrip(components);
             removeRegionContextItem = new ToolStripMenuItem();
-            memeContextMenu = new ContextMenuStrip(components);
-            removeMemeContextItem = new ToolStripMenuItem();
+            sampleContextMenu = new ContextMenuStrip(components);
+            removeSampleContextItem = new ToolStripMenuItem();
             skeletonNoteLabel = new EmbossedLabel();
             itemsLabel = new EmbossedLabel();
             compactNoteLabel = new EmbossedLabel();
@@ -1522,9 +1522,9 @@ namespace App.Choices
             compileButton = new EmbossedButton();
             samplerPanel = new SamplerPanel();
             samplerTitleLabel = new EmbossedLabel();
-            loadMemeButton = new EmbossedButton();
-            removeMemeButton = new EmbossedButton();
-            newMemeButton = new EmbossedButton();
+            loadSampleButton = new EmbossedButton();
+            removeSampleButton = new EmbossedButton();
+            newSampleButton = new EmbossedButton();
             waveformViewer = new WaveformViewer();
             playControlsLabel = new EmbossedLabel();
             lengthLabel = new EmbossedLabel();
@@ -1539,8 +1539,8 @@ namespace App.Choices
             editViewButton = new EmbossedButton();
             waveViewButton = new EmbossedButton();
             regionTitleLabel = new EmbossedLabel();
-            memeTitlePanel = new Panel();
-            memeTitleLabel = new EmbossedLabel();
+            sampleTitlePanel = new Panel();
+            sampleTitleLabel = new EmbossedLabel();
             mainMenu.SuspendLayout();
             bottomPanel.SuspendLayout();
             progressTopPanel.SuspendLayout();
@@ -1550,7 +1550,7 @@ namespace App.Choices
             editPanel.SuspendLayout();
             samplerTitlePanel.SuspendLayout();
             samplerToolbarPanel.SuspendLayout();
-            memeListPanel.SuspendLayout();
+            sampleListPanel.SuspendLayout();
             wavePanel.SuspendLayout();
             playControlsPanel.SuspendLayout();
             ((ISupportInitialize)playbackRateTrackBar).BeginInit();
@@ -1558,8 +1558,8 @@ namespace App.Choices
             regionListPanel.SuspendLayout();
             regionTitlePanel.SuspendLayout();
             regionContextMenu.SuspendLayout();
-            memeContextMenu.SuspendLayout();
-            memeTitlePanel.SuspendLayout();
+            sampleContextMenu.SuspendLayout();
+            sampleTitlePanel.SuspendLayout();
             this.SuspendLayout();
             mainMenu.BackColor = Color.FromArgb(64, 64, 64);
             mainMenu.Items.AddRange(new ToolStripItem[] { fileMenu, editMenu, synthMenu, labelMenu, helpMenu });
@@ -1621,7 +1621,7 @@ namespace App.Choices
             quitMenuItem.Click += new EventHandler(this.OnQuitClick);
             fileSeparator4.Name = StringTable.GetString132();
             fileSeparator4.Size = new Size(196, 6);
-            editMenu.DropDownItems.AddRange(new ToolStripItem[] { truncateStartMenuItem, truncateEndMenuItem, editSeparator, addRegionMenuItem, truncateAndAddMenuItem, removeRegionMenuItem, duplicateMemeMenuItem });
+            editMenu.DropDownItems.AddRange(new ToolStripItem[] { truncateStartMenuItem, truncateEndMenuItem, editSeparator, addRegionMenuItem, truncateAndAddMenuItem, removeRegionMenuItem, duplicateSampleMenuItem });
             editMenu.Name = StringTable.GetString133();
             editMenu.Size = new Size(39, 20);
             editMenu.Text = StringTable.GetString134();
@@ -1652,11 +1652,11 @@ namespace App.Choices
             removeRegionMenuItem.Text = StringTable.GetString149();
             removeRegionMenuItem.ToolTipText = StringTable.GetString150();
             removeRegionMenuItem.Click += new EventHandler(this.OnRemoveRegionClick);
-            duplicateMemeMenuItem.Name = StringTable.GetString151();
-            duplicateMemeMenuItem.Size = new Size(196, 22);
-            duplicateMemeMenuItem.Text = StringTable.GetString152();
-            duplicateMemeMenuItem.ToolTipText = StringTable.GetString153();
-            duplicateMemeMenuItem.Click += new EventHandler(this.OnDuplicateMemeClick);
+            duplicateSampleMenuItem.Name = StringTable.GetString151();
+            duplicateSampleMenuItem.Size = new Size(196, 22);
+            duplicateSampleMenuItem.Text = StringTable.GetString152();
+            duplicateSampleMenuItem.ToolTipText = StringTable.GetString153();
+            duplicateSampleMenuItem.Click += new EventHandler(this.OnDuplicateSampleClick);
             synthMenu.DropDownItems.AddRange(new ToolStripItem[] { outputDeviceMenuItem, deviceComboBox, synthSeparator, startSynthMenuItem, stopSynthMenuItem });
             synthMenu.Name = StringTable.GetString154();
             synthMenu.Size = new Size(71, 20);
@@ -1820,7 +1820,7 @@ namespace App.Choices
             editPanel.Controls.Add(samplerPanel);
             editPanel.Controls.Add(samplerTitlePanel);
             editPanel.Controls.Add(samplerToolbarPanel);
-            editPanel.Controls.Add(memeListPanel);
+            editPanel.Controls.Add(sampleListPanel);
             editPanel.Location = new Point(763, 33);
             editPanel.Name = StringTable.GetString194();
             editPanel.Size = new Size(775, 399);
@@ -1834,9 +1834,9 @@ namespace App.Choices
             samplerTitlePanel.Size = new Size(611, 19);
             samplerTitlePanel.TabIndex = 7;
             samplerToolbarPanel.BackColor = Color.FromArgb(64, 64, 64);
-            samplerToolbarPanel.Controls.Add(loadMemeButton);
-            samplerToolbarPanel.Controls.Add(removeMemeButton);
-            samplerToolbarPanel.Controls.Add(newMemeButton);
+            samplerToolbarPanel.Controls.Add(loadSampleButton);
+            samplerToolbarPanel.Controls.Add(removeSampleButton);
+            samplerToolbarPanel.Controls.Add(newSampleButton);
             samplerToolbarPanel.Controls.Add(referenceNoteComboBox);
             samplerToolbarPanel.Controls.Add(referenceToneCheckBox);
             samplerToolbarPanel.Dock = DockStyle.Top;
@@ -1861,25 +1861,25 @@ namespace App.Choices
             toolTip.SetToolTip(referenceToneCheckBox, StringTable.GetString200());
             referenceToneCheckBox.UseVisualStyleBackColor = true;
             referenceToneCheckBox.CheckedChanged += new EventHandler(this.OnReferenceToneChanged);
-            memeListPanel.BackColor = Color.FromArgb(64, 64, 64);
-            memeListPanel.BorderStyle = BorderStyle.FixedSingle;
-            memeListPanel.Controls.Add(memeList);
-            memeListPanel.Controls.Add(memeTitlePanel);
-            memeListPanel.Dock = DockStyle.Left;
-            memeListPanel.Location = new Point(0, 0);
-            memeListPanel.Name = StringTable.GetString201();
-            memeListPanel.Size = new Size(164, 399);
-            memeListPanel.TabIndex = 3;
-            memeList.BackColor = Color.FromArgb(64, 64, 64);
-            memeList.Dock = DockStyle.Fill;
-            memeList.ForeColor = Color.FromArgb(224, 224, 224);
-            memeList.FormattingEnabled = true;
-            memeList.Location = new Point(0, 18);
-            memeList.Name = StringTable.GetString202();
-            memeList.Size = new Size(162, 379);
-            memeList.TabIndex = 3;
-            memeList.SelectedIndexChanged += new EventHandler(this.OnMemeSelected);
-            memeList.MouseDown += new MouseEventHandler(this.OnMemeListMouseDown);
+            sampleListPanel.BackColor = Color.FromArgb(64, 64, 64);
+            sampleListPanel.BorderStyle = BorderStyle.FixedSingle;
+            sampleListPanel.Controls.Add(sampleList);
+            sampleListPanel.Controls.Add(sampleTitlePanel);
+            sampleListPanel.Dock = DockStyle.Left;
+            sampleListPanel.Location = new Point(0, 0);
+            sampleListPanel.Name = StringTable.GetString201();
+            sampleListPanel.Size = new Size(164, 399);
+            sampleListPanel.TabIndex = 3;
+            sampleList.BackColor = Color.FromArgb(64, 64, 64);
+            sampleList.Dock = DockStyle.Fill;
+            sampleList.ForeColor = Color.FromArgb(224, 224, 224);
+            sampleList.FormattingEnabled = true;
+            sampleList.Location = new Point(0, 18);
+            sampleList.Name = StringTable.GetString202();
+            sampleList.Size = new Size(162, 379);
+            sampleList.TabIndex = 3;
+            sampleList.SelectedIndexChanged += new EventHandler(this.OnSampleSelected);
+            sampleList.MouseDown += new MouseEventHandler(this.OnSampleListMouseDown);
             wavePanel.Controls.Add(waveformViewer);
             wavePanel.Controls.Add(playControlsPanel);
             wavePanel.Location = new Point(107, 13);
@@ -1963,13 +1963,13 @@ namespace App.Choices
             removeRegionContextItem.Size = new Size(149, 22);
             removeRegionContextItem.Text = StringTable.GetString217();
             removeRegionContextItem.Click += new EventHandler(this.OnRegionContextClick);
-            memeContextMenu.Items.AddRange(new ToolStripItem[] { removeMemeContextItem });
-            memeContextMenu.Name = StringTable.GetString218();
-            memeContextMenu.Size = new Size(175, 26);
-            removeMemeContextItem.Name = StringTable.GetString219();
-            removeMemeContextItem.Size = new Size(174, 22);
-            removeMemeContextItem.Text = StringTable.GetString220();
-            removeMemeContextItem.Click += new EventHandler(this.OnMemeContextRemoveClick);
+            sampleContextMenu.Items.AddRange(new ToolStripItem[] { removeSampleContextItem });
+            sampleContextMenu.Name = StringTable.GetString218();
+            sampleContextMenu.Size = new Size(175, 26);
+            removeSampleContextItem.Name = StringTable.GetString219();
+            removeSampleContextItem.Size = new Size(174, 22);
+            removeSampleContextItem.Text = StringTable.GetString220();
+            removeSampleContextItem.Click += new EventHandler(this.OnSampleContextRemoveClick);
             skeletonNoteLabel.AutoSize = true;
             skeletonNoteLabel.Font = new Font(StringTable.GetString33(), 8.25f, FontStyle.Italic, GraphicsUnit.Point, (byte)0);
             skeletonNoteLabel.Location = new Point(14, 148);
@@ -2037,27 +2037,27 @@ namespace App.Choices
             samplerTitleLabel.Size = new Size(85, 13);
             samplerTitleLabel.TabIndex = 0;
             samplerTitleLabel.Text = StringTable.GetString233();
-            loadMemeButton.Location = new Point(254, 7);
-            loadMemeButton.Name = StringTable.GetString234();
-            loadMemeButton.Size = new Size(135, 27);
-            loadMemeButton.TabIndex = 16;
-            loadMemeButton.Text = StringTable.GetString235();
-            loadMemeButton.UseVisualStyleBackColor = true;
-            loadMemeButton.Click += new EventHandler(this.OnLoadMemeClick);
-            removeMemeButton.Location = new Point(131, 7);
-            removeMemeButton.Name = StringTable.GetString236();
-            removeMemeButton.Size = new Size(117, 27);
-            removeMemeButton.TabIndex = 15;
-            removeMemeButton.Text = StringTable.GetString220();
-            removeMemeButton.UseVisualStyleBackColor = true;
-            removeMemeButton.Click += new EventHandler(this.OnRemoveMemeClick);
-            newMemeButton.Location = new Point(6, 7);
-            newMemeButton.Name = StringTable.GetString237();
-            newMemeButton.Size = new Size(119, 27);
-            newMemeButton.TabIndex = 14;
-            newMemeButton.Text = StringTable.GetString238();
-            newMemeButton.UseVisualStyleBackColor = true;
-            newMemeButton.Click += new EventHandler(this.OnAddMemeClick);
+            loadSampleButton.Location = new Point(254, 7);
+            loadSampleButton.Name = StringTable.GetString234();
+            loadSampleButton.Size = new Size(135, 27);
+            loadSampleButton.TabIndex = 16;
+            loadSampleButton.Text = StringTable.GetString235();
+            loadSampleButton.UseVisualStyleBackColor = true;
+            loadSampleButton.Click += new EventHandler(this.OnLoadSampleClick);
+            removeSampleButton.Location = new Point(131, 7);
+            removeSampleButton.Name = StringTable.GetString236();
+            removeSampleButton.Size = new Size(117, 27);
+            removeSampleButton.TabIndex = 15;
+            removeSampleButton.Text = StringTable.GetString220();
+            removeSampleButton.UseVisualStyleBackColor = true;
+            removeSampleButton.Click += new EventHandler(this.OnRemoveSampleClick);
+            newSampleButton.Location = new Point(6, 7);
+            newSampleButton.Name = StringTable.GetString237();
+            newSampleButton.Size = new Size(119, 27);
+            newSampleButton.TabIndex = 14;
+            newSampleButton.Text = StringTable.GetString238();
+            newSampleButton.UseVisualStyleBackColor = true;
+            newSampleButton.Click += new EventHandler(this.OnAddSampleClick);
             waveformViewer.BackColor = Color.FromArgb(64, 64, 64);
             waveformViewer.BorderStyle = BorderStyle.FixedSingle;
             waveformViewer.Track = (SampleTrack)null;
@@ -2116,7 +2116,7 @@ namespace App.Choices
             addSelectionButton.Text = StringTable.GetString248();
             toolTip.SetToolTip(addSelectionButton, StringTable.GetString249());
             addSelectionButton.UseVisualStyleBackColor = true;
-            addSelectionButton.Click += new EventHandler(this.OnAddMemeFromSelectionClick);
+            addSelectionButton.Click += new EventHandler(this.OnAddSampleFromSelectionClick);
             addRegionButton.Location = new Point(9, 17);
             addRegionButton.Name = StringTable.GetString27();
             addRegionButton.Size = new Size(98, 31);
@@ -2161,18 +2161,18 @@ namespace App.Choices
             regionTitleLabel.Size = new Size(83, 13);
             regionTitleLabel.TabIndex = 5;
             regionTitleLabel.Text = StringTable.GetString260();
-            memeTitlePanel.Controls.Add(memeTitleLabel);
-            memeTitlePanel.Dock = DockStyle.Top;
-            memeTitlePanel.Location = new Point(0, 0);
-            memeTitlePanel.Name = StringTable.GetString261();
-            memeTitlePanel.Size = new Size(162, 18);
-            memeTitlePanel.TabIndex = 5;
-            memeTitleLabel.AutoSize = true;
-            memeTitleLabel.Location = new Point(3, 1);
-            memeTitleLabel.Name = StringTable.GetString29();
-            memeTitleLabel.Size = new Size(106, 13);
-            memeTitleLabel.TabIndex = 5;
-            memeTitleLabel.Text = StringTable.GetString262();
+            sampleTitlePanel.Controls.Add(sampleTitleLabel);
+            sampleTitlePanel.Dock = DockStyle.Top;
+            sampleTitlePanel.Location = new Point(0, 0);
+            sampleTitlePanel.Name = StringTable.GetString261();
+            sampleTitlePanel.Size = new Size(162, 18);
+            sampleTitlePanel.TabIndex = 5;
+            sampleTitleLabel.AutoSize = true;
+            sampleTitleLabel.Location = new Point(3, 1);
+            sampleTitleLabel.Name = StringTable.GetString29();
+            sampleTitleLabel.Size = new Size(106, 13);
+            sampleTitleLabel.TabIndex = 5;
+            sampleTitleLabel.Text = StringTable.GetString262();
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = Color.FromArgb(64, 64, 64);
@@ -2201,7 +2201,7 @@ namespace App.Choices
             samplerTitlePanel.PerformLayout();
             samplerToolbarPanel.ResumeLayout(false);
             samplerToolbarPanel.PerformLayout();
-            memeListPanel.ResumeLayout(false);
+            sampleListPanel.ResumeLayout(false);
             wavePanel.ResumeLayout(false);
             playControlsPanel.ResumeLayout(false);
             playControlsPanel.PerformLayout();
@@ -2212,9 +2212,9 @@ namespace App.Choices
             regionTitlePanel.ResumeLayout(false);
             regionTitlePanel.PerformLayout();
             regionContextMenu.ResumeLayout(false);
-            memeContextMenu.ResumeLayout(false);
-            memeTitlePanel.ResumeLayout(false);
-            memeTitlePanel.PerformLayout();
+            sampleContextMenu.ResumeLayout(false);
+            sampleTitlePanel.ResumeLayout(false);
+            sampleTitlePanel.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -2358,6 +2358,6 @@ namespace App.Choices
         /// <summary>
         /// Matches RestoreProject so it can be passed to Invoke with an object array.
         /// </summary>
-        private delegate void RestoreProjectHandler(List<WaveSample> memes, List<SampleTrack> regions, string bankName);
+        private delegate void RestoreProjectHandler(List<WaveSample> samples, List<SampleTrack> regions, string bankName);
     }
 }

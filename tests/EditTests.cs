@@ -88,7 +88,7 @@ namespace App.Tests
                 for (int i = 0; i < 3; i++)
                 {
                     mode.SelectedIndex = i;
-                    h.Click("OnAddMemeFromSelectionClick");
+                    h.Click("OnAddSampleFromSelectionClick");
                 }
                 WaveSample[] samples = h.Samples.Items.Cast<WaveSample>().ToArray();
                 Assert.Equal(new[] { 0, 1, 2 }, samples.Select(s => (int)s.LoopKind));
@@ -111,7 +111,7 @@ namespace App.Tests
                 h.Import(Harness.Track(300, 11025), false);
                 h.Click("OnAddRegionClick");
                 h.Click("ShowEditPanel");
-                h.Click("OnAddMemeClick");
+                h.Click("OnAddSampleClick");
                 Assert.Equal(255, ((WaveSample)h.Samples.Items[0]).WaveIndex);
                 Assert.Equal("321T7532768T76", h.Get<Label>("sampleCountLabel").Text);
 
@@ -129,19 +129,19 @@ namespace App.Tests
 
                 // Loading from the region stretches the sample over it at its rate.
                 h.Regions.SelectedIndex = 0;
-                h.Click("OnLoadMemeClick");
+                h.Click("OnLoadSampleClick");
                 WaveSample loaded = (WaveSample)h.Samples.Items[0];
                 Assert.Equal(300, loaded.Length);
                 Assert.Equal(11025, loaded.PlaybackRate);
                 Assert.Equal(10, loaded.AttackRate);
 
-                h.Click("OnDuplicateMemeClick");
+                h.Click("OnDuplicateSampleClick");
                 WaveSample copy = (WaveSample)h.Samples.Items[1];
                 Assert.NotSame(loaded, copy);
                 Assert.Equal(300, copy.Length);
 
                 h.Samples.SelectedIndex = 0;
-                h.Click("OnRemoveMemeClick");
+                h.Click("OnRemoveSampleClick");
                 Assert.Same(copy, h.Samples.Items[0]);
                 Assert.False(panel.ControlsEnabled);
                 Assert.Empty(h.Messages);
@@ -156,13 +156,13 @@ namespace App.Tests
                 // 42 units are left: a sample and its duplicate fit, and then nothing more.
                 h.Import(Harness.Track(32726), false);
                 h.Click("OnAddRegionClick");
-                h.Click("OnAddMemeClick");
+                h.Click("OnAddSampleClick");
                 h.Samples.SelectedIndex = 0;
-                h.Click("OnDuplicateMemeClick");
+                h.Click("OnDuplicateSampleClick");
                 Assert.Equal("32768T7532768T76", h.Get<Label>("sampleCountLabel").Text);
-                h.Click("OnDuplicateMemeClick");
-                h.Click("OnAddMemeClick");
-                h.Click("OnAddMemeFromSelectionClick");
+                h.Click("OnDuplicateSampleClick");
+                h.Click("OnAddSampleClick");
+                h.Click("OnAddSampleFromSelectionClick");
                 Assert.Equal(2, h.Samples.Items.Count);
                 Assert.Equal(new[] { "T72", "T72", "T72" }, h.Messages);
             }
@@ -173,7 +173,7 @@ namespace App.Tests
         {
             using (Harness h = new Harness())
             {
-                h.Click("OnAddMemeClick");
+                h.Click("OnAddSampleClick");
                 h.Samples.Items.Add(new WaveSample { LowOctave = 5, LowNote = Note.D, HighOctave = 6 });
                 h.Call("UpdateSampleCount");
                 SequenceStrip strip = Harness.Get<SequenceStrip>(h.Get<SamplerPanel>("samplerPanel"), "nonVibratoSlider");

@@ -118,7 +118,7 @@ namespace App.Tests
 
         public ListBox Regions { get { return Get<ListBox>("regionList"); } }
 
-        public ListBox Samples { get { return Get<ListBox>("memeList"); } }
+        public ListBox Samples { get { return Get<ListBox>("sampleList"); } }
 
         public WaveformViewer Viewer { get { return Get<WaveformViewer>("waveformViewer"); } }
 

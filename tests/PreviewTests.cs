@@ -60,7 +60,7 @@ namespace App.Tests
                 h.Import(Harness.Track(300), false);
                 h.Click("OnAddRegionClick");
                 h.Click("ShowEditPanel");
-                h.Click("OnAddMemeClick");
+                h.Click("OnAddSampleClick");
                 h.Samples.SelectedIndex = 0;
                 SamplerPanel panel = h.Get<SamplerPanel>("samplerPanel");
                 Harness.Get<TextBox>(panel, "waveIndexTextBox").Text = "0";

@@ -19,7 +19,7 @@ namespace App.Tests
                 h.Click("OnAddRegionClick");
                 h.Get<ComboBox>("playModeComboBox").SelectedIndex = 2;
                 h.Viewer.SelectedIndex = 80;
-                h.Click("OnAddMemeFromSelectionClick");
+                h.Click("OnAddSampleFromSelectionClick");
                 h.Get<TextBox>("bankNameTextBox").Text = "Drums";
                 string path = Path.Combine(h.Dir, "p.smp");
                 h.Paths.Enqueue(path);
@@ -72,7 +72,7 @@ namespace App.Tests
                 h.Import(Harness.Track(10), false);
                 h.Click("OnAddRegionClick");
                 h.Click("OnCompileClick");
-                h.Click("OnAddMemeClick");
+                h.Click("OnAddSampleClick");
                 h.Click("OnCompileClick");
                 Assert.Equal(new[] { "T91", "T92", "T93", "T94" }, h.Messages);
             }
@@ -88,9 +88,9 @@ namespace App.Tests
                 h.Import(new SampleTrack { Name = "b", Samples = { 0.5f, -0.5f }, SampleRate = 16000 }, false);
                 h.Click("OnAddRegionClick");
                 h.Viewer.ViewOffset = 1;
-                h.Click("OnAddMemeFromSelectionClick");
+                h.Click("OnAddSampleFromSelectionClick");
                 h.Viewer.SelectedIndex = 1;
-                h.Click("OnAddMemeFromSelectionClick");
+                h.Click("OnAddSampleFromSelectionClick");
                 h.Get<TextBox>("bankNameTextBox").Text = "Bank";
                 h.Get<RadioButton>("headerChangerRadio").Checked = true;
                 string path = Path.Combine(h.Dir, "bank.T103");
