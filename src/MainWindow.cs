@@ -24,7 +24,7 @@ namespace App.Choices
         /// One-shot flag that skips the next region-selection reload.
         /// </summary>
         private bool suppressRegionSelection = false;
-        private IContainer components = (IContainer)null;
+        private IContainer components = null;
         private MenuStrip mainMenu;
         private ToolStripMenuItem fileMenu;
         private ToolStripMenuItem labelMenu;
@@ -130,7 +130,7 @@ namespace App.Choices
             Logger.Log(StringTable.GetString39());
             this.InitializeComponent();
             Logger.Log(StringTable.GetString40());
-            mainMenu.Renderer = (ToolStripRenderer)new MenuRenderer();
+            mainMenu.Renderer = new MenuRenderer();
             Logger.Log(StringTable.GetString41());
             // Double-buffered, full repaint on resize, to avoid flicker on the custom-drawn
             // controls.
@@ -177,22 +177,21 @@ namespace App.Choices
 
         private void OnWaveImported(SampleTrack audio, bool autoAdd)
         {
-            SampleTrack aqVar = audio;
-            if (aqVar != null)
+            if (audio != null)
             {
                 // The rate is stored later as a ushort, so it is halved until it fits. For
                 // example, 192000 becomes 96000 and then 48000.
-                while (aqVar.SampleRate > 65535)
+                while (audio.SampleRate > ushort.MaxValue)
                 {
-                    aqVar.SampleRate /= 2;
+                    audio.SampleRate /= 2;
                 }
                 // A synthetic left-button release stops any preview before the current track is
                 // swapped out.
                 MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
-                OnPlayMouseUp((object)null, args);
+                OnPlayMouseUp(null, args);
                 // The viewer edits a clone, so truncation does not alter the caller's track or a
                 // stored region.
-                this.currentTrack = (SampleTrack)aqVar.Clone();
+                this.currentTrack = (SampleTrack)audio.Clone();
                 this.waveformViewer.Track = this.currentTrack;
                 this.waveformViewer.ViewStart = 0;
                 // The anchor is put at the end so the whole new track starts out selected.
@@ -202,13 +201,13 @@ namespace App.Choices
                 waveformViewer.Refresh();
                 regionList.SelectedIndex = -1;
                 playModeComboBox.SelectedIndex = 0;
-                this.Invoke((Delegate)new MethodInvoker(ResetPlaybackRate));
+                this.Invoke(new MethodInvoker(ResetPlaybackRate));
                 // Adding the region selects it as the last item. The sample built next therefore
                 // gets that region's index as its WaveIndex.
                 if (autoAdd)
                 {
-                    OnAddRegionButtonClick((object)this, (EventArgs)null);
-                    OnAddSampleFromSelectionClick((object)this, (EventArgs)null);
+                    OnAddRegionButtonClick(this, null);
+                    OnAddSampleFromSelectionClick(this, null);
                 }
             }
         }
@@ -216,7 +215,7 @@ namespace App.Choices
         private void ResetPlaybackRate()
         {
             playbackRateTrackBar.Value = 1500;
-            OnPlaybackRateScroll((object)null, (EventArgs)null);
+            OnPlaybackRateScroll(null, null);
         }
 
         private void OnFormLoad(object sender, EventArgs e)
@@ -224,21 +223,21 @@ namespace App.Choices
             Logger.Log(StringTable.GetString46());
             this.Text = this.Text + StringTable.GetString47() + Application.ProductVersion;
             this.dataFormatComboBox.Items.Clear();
-            this.dataFormatComboBox.Items.Add((object)StringTable.GetString48());
-            this.dataFormatComboBox.Items.Add((object)StringTable.GetString49());
+            this.dataFormatComboBox.Items.Add(StringTable.GetString48());
+            this.dataFormatComboBox.Items.Add(StringTable.GetString49());
             this.dataFormatComboBox.SelectedIndex = 0;
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString50());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString51());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString52());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString53());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString54());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString55());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString56());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString57());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString58());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString59());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString60());
-            this.referenceNoteComboBox.Items.Add((object)StringTable.GetString61());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString50());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString51());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString52());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString53());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString54());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString55());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString56());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString57());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString58());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString59());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString60());
+            this.referenceNoteComboBox.Items.Add(StringTable.GetString61());
             this.referenceNoteComboBox.Text = StringTable.GetString50();
             this.samplerPanel.NoteList = regionList;
             try
@@ -275,7 +274,7 @@ namespace App.Choices
                 // docking below are skipped.
                 if (this.IsHandleCreated)
                 {
-                    this.Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
+                    this.Invoke(new MethodInvoker(UpdateSampleCount));
                     this.wavePanel.Visible = false;
                     this.infoPanel.Visible = false;
                     this.editPanel.Visible = false;
@@ -319,7 +318,7 @@ namespace App.Choices
             {
                 if (openFileDialog.FileName != string.Empty)
                 {
-                    this.Invoke((Delegate)new MethodInvoker(ResetPlaybackRate));
+                    this.Invoke(new MethodInvoker(ResetPlaybackRate));
                     SampleLoader loader = new SampleLoader();
                     ToggleState format = ToggleState.Enabled;
                     SampleTrack track = new SampleTrack();
@@ -366,7 +365,7 @@ namespace App.Choices
                         MessageBox.Show(StringTable.GetString69(), StringTable.GetString70());
                     }
                 }
-                this.Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
+                this.Invoke(new MethodInvoker(UpdateSampleCount));
             }
         }
 
@@ -414,9 +413,9 @@ namespace App.Choices
                     MessageBox.Show(StringTable.GetString72());
                     return;
                 }
-                sampleList.Items.Add((object)v);
-                Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
-                Invoke((Delegate)new MethodInvoker(SelectLastSample));
+                sampleList.Items.Add(v);
+                Invoke(new MethodInvoker(UpdateSampleCount));
+                Invoke(new MethodInvoker(SelectLastSample));
             }
         }
 
@@ -456,8 +455,8 @@ namespace App.Choices
             }
             // Halved once if the rate reaches 65535. For example, 44100 × 2.0 = 88200 becomes
             // 44100, which fits the ushort fields.
-            double pit = (double)this.currentTrack.SampleRate * this.playbackRate;
-            if (pit >= 65535.0)
+            double pit = this.currentTrack.SampleRate * this.playbackRate;
+            if (pit >= ushort.MaxValue)
             {
                 pit /= 2.0;
             }
@@ -520,11 +519,10 @@ namespace App.Choices
                     this.previewSample.Length = (ushort)(this.waveformViewer.SelectedIndex - this.waveformViewer.ViewOffset);
                     break;
             }
-            SampleTrack aqVar = this.currentTrack;
-            double pit = (double)aqVar.SampleRate * this.playbackRate;
+            double pit = this.currentTrack.SampleRate * this.playbackRate;
             // Halved until it fits the ushort rate fields. For example, 44100 × 2.0 = 88200
             // becomes 44100.
-            while (pit > 65535.0)
+            while (pit > ushort.MaxValue)
             {
                 pit /= 2.0;
             }
@@ -538,7 +536,7 @@ namespace App.Choices
                 this.previewSample.LoopEndOffset = (ushort)num2;
             }
             this.toneGenerator.synth.Sample = this.previewSample;
-            this.toneGenerator.synth.Wave = aqVar;
+            this.toneGenerator.synth.Wave = this.currentTrack;
             this.toneGenerator.synth.SetPlaying(true);
         }
 
@@ -553,31 +551,28 @@ namespace App.Choices
 
         private void OnTruncateStartClick(object sender, EventArgs e)
         {
-            SampleTrack aqVar = this.currentTrack;
             int index = 0;
             // Removes as many leading samples as the view offset. The anchor then shifts back by
             // the same amount, so the selection stays on the same audio.
             while (index < this.waveformViewer.ViewOffset)
             {
-                aqVar.Samples.RemoveAt(0);
+                this.currentTrack.Samples.RemoveAt(0);
                 index++;
             }
-            WaveformViewer temp = waveformViewer;
-            temp.SelectedIndex = temp.SelectedIndex - this.waveformViewer.ViewOffset;
+            this.waveformViewer.SelectedIndex -= this.waveformViewer.ViewOffset;
             this.waveformViewer.ViewStart = 0;
             this.waveformViewer.Refresh();
         }
 
         private void OnTruncateEndClick(object sender, EventArgs e)
         {
-            SampleTrack aqVar = this.currentTrack;
             // The count is fixed before the loop. The loop removes repeatedly at the selected
             // index, which drops everything from there to the end. For example, 1000 samples with
             // 600 selected leaves 600.
             int num = this.currentTrack.Samples.Count - this.waveformViewer.SelectedIndex;
             for (int i = 0; i < num; i++)
             {
-                aqVar.Samples.RemoveAt(this.waveformViewer.SelectedIndex);
+                this.currentTrack.Samples.RemoveAt(this.waveformViewer.SelectedIndex);
             }
             this.waveformViewer.Refresh();
         }
@@ -588,7 +583,7 @@ namespace App.Choices
             if (this.monitoring)
             {
                 MouseEventArgs e = new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 1);
-                OnPlayMouseDown((object)null, e);
+                OnPlayMouseDown(null, e);
             }
         }
 
@@ -617,7 +612,7 @@ namespace App.Choices
             if (monitoring)
             {
                 MouseEventArgs args = new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 1);
-                OnPlayMouseDown((object)null, args);
+                OnPlayMouseDown(null, args);
             }
         }
 
@@ -652,9 +647,9 @@ namespace App.Choices
             {
                 num += v.RecordSize;
             }
-            foreach (SampleTrack aq in this.regionList.Items)
+            foreach (SampleTrack region in this.regionList.Items)
             {
-                num += aq.Samples.Count;
+                num += region.Samples.Count;
             }
             return num;
         }
@@ -679,7 +674,7 @@ namespace App.Choices
                         return;
                     }
                     regionList.Items.Add(this.currentTrack.Clone());
-                    this.Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
+                    this.Invoke(new MethodInvoker(UpdateSampleCount));
                     // Selecting the new region below raises OnRegionSelected. This flag makes that
                     // handler skip reloading, so the viewer keeps the track just added.
                     this.suppressRegionSelection = true;
@@ -691,7 +686,7 @@ namespace App.Choices
                 }
                 if (this.IsHandleCreated)
                 {
-                    this.Invoke((Delegate)new MethodInvoker(RenumberRegions));
+                    this.Invoke(new MethodInvoker(RenumberRegions));
                 }
                 if (flag)
                 {
@@ -742,13 +737,13 @@ namespace App.Choices
                     }
                     // Assigning the item back makes the ListBox redraw its text with the changed
                     // index.
-                    sampleList.Items[i] = (object)v;
+                    sampleList.Items[i] = v;
                 }
                 this.regionList.Items.RemoveAt(this.regionList.SelectedIndex);
                 if (this.IsHandleCreated)
                 {
-                    this.Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
-                    this.Invoke((Delegate)new MethodInvoker(RenumberRegions));
+                    this.Invoke(new MethodInvoker(UpdateSampleCount));
+                    this.Invoke(new MethodInvoker(RenumberRegions));
                 }
             }
         }
@@ -764,10 +759,10 @@ namespace App.Choices
             }
             if (regionList.SelectedIndex >= 0)
             {
-                SampleTrack aq = (SampleTrack)regionList.Items[regionList.SelectedIndex];
+                SampleTrack region = (SampleTrack)regionList.Items[regionList.SelectedIndex];
                 // The region is loaded as a clone, so edits stay out of the list until Truncate
                 // and Add writes them back.
-                this.currentTrack = (SampleTrack)aq.Clone();
+                this.currentTrack = (SampleTrack)region.Clone();
                 this.waveformViewer.Track = this.currentTrack;
                 this.waveformViewer.ViewStart = 0;
                 this.waveformViewer.SelectedIndex = this.currentTrack.Samples.Count;
@@ -788,7 +783,7 @@ namespace App.Choices
 
         private void OnAddRegionButtonClick(object sender, EventArgs e)
         {
-            OnAddRegionClick((object)this, (EventArgs)null);
+            OnAddRegionClick(this, null);
         }
 
         private void OnRegionPanelPaint(object sender, PaintEventArgs e)
@@ -929,9 +924,9 @@ namespace App.Choices
                 // region's SampleRate, which OnWaveImported keeps at 65535 or below.
                 v.WaveIndex = (byte)this.regionList.SelectedIndex;
                 v.StartOffset = 0;
-                SampleTrack aq = (SampleTrack)this.regionList.Items[(int)v.WaveIndex];
-                v.Length = (ushort)aq.Samples.Count;
-                v.PlaybackRate = (ushort)aq.SampleRate;
+                SampleTrack region = (SampleTrack)this.regionList.Items[(int)v.WaveIndex];
+                v.Length = (ushort)region.Samples.Count;
+                v.PlaybackRate = (ushort)region.SampleRate;
                 v.LoopEndOffset = v.Length;
                 this.samplerPanel.RequestShowPatch(v);
                 // When no sample is selected the patch is only displayed, not stored.
@@ -954,7 +949,7 @@ namespace App.Choices
                 return;
             }
             sampleList.Items.Add(v);
-            Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
+            Invoke(new MethodInvoker(UpdateSampleCount));
         }
 
         private void UpdateNoteCoverage()
@@ -1022,7 +1017,7 @@ namespace App.Choices
                     this.samplerPanel.ControlsEnabled = false;
                     if (this.IsHandleCreated)
                     {
-                        this.Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
+                        this.Invoke(new MethodInvoker(UpdateSampleCount));
                     }
                 }
             }
@@ -1035,7 +1030,7 @@ namespace App.Choices
         {
             if (this.IsHandleCreated)
             {
-                this.Invoke((Delegate)new MethodInvoker(TrimBankName));
+                this.Invoke(new MethodInvoker(TrimBankName));
             }
         }
 
@@ -1058,7 +1053,7 @@ namespace App.Choices
             if (e.Button == MouseButtons.Right)
             {
                 this.playbackRateTrackBar.Value = 1500;
-                OnPlaybackRateScroll((object)null, (EventArgs)null);
+                OnPlaybackRateScroll(null, null);
             }
         }
 
@@ -1138,7 +1133,7 @@ namespace App.Choices
                     {
                         // The argument order must match RestoreProject: samples, regions, then
                         // name.
-                        this.Invoke((Delegate)new RestoreProjectHandler(RestoreProject), new object[]
+                        this.Invoke(new RestoreProjectHandler(RestoreProject), new object[]
                         {
                             list2,
                             list,
@@ -1162,13 +1157,13 @@ namespace App.Choices
                 int num = 0;
                 while (num < samples.Count)
                 {
-                    this.sampleList.Items.Add((object)samples[num]);
+                    this.sampleList.Items.Add(samples[num]);
                     num++;
                 }
                 int num2 = 0;
                 while (num2 < regions.Count)
                 {
-                    this.regionList.Items.Add((object)regions[num2]);
+                    this.regionList.Items.Add(regions[num2]);
                     num2++;
                 }
                 // Setting the name runs TrimBankName through TextChanged, so a longer stored name
@@ -1195,12 +1190,12 @@ namespace App.Choices
                 MessageBox.Show(StringTable.GetString90());
                 return;
             }
-            SampleTrack aq = (SampleTrack)regionList.Items[regionList.SelectedIndex];
+            SampleTrack region = (SampleTrack)regionList.Items[regionList.SelectedIndex];
             // The edited track keeps the index of the region it replaces, so the region numbering
             // and every sample's WaveIndex stay valid.
-            this.currentTrack.Index = aq.Index;
+            this.currentTrack.Index = region.Index;
             this.regionList.Items[this.regionList.SelectedIndex] = this.currentTrack.Clone();
-            this.Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
+            this.Invoke(new MethodInvoker(UpdateSampleCount));
         }
 
         private void OnCompileClick(object sender, EventArgs e)
@@ -1357,7 +1352,7 @@ namespace App.Choices
                 this.currentTrack = new SampleTrack();
                 waveformViewer.Track = this.currentTrack;
                 this.waveformViewer.Refresh();
-                this.Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
+                this.Invoke(new MethodInvoker(UpdateSampleCount));
                 this.samplerPanel.ControlsEnabled = false;
             }
         }
@@ -1368,7 +1363,7 @@ namespace App.Choices
 
         private void OnRegionContextClick(object sender, EventArgs e)
         {
-            OnRemoveRegionClick((object)null, (EventArgs)null);
+            OnRemoveRegionClick(null, null);
         }
 
         private void OnRegionListMouseDown(object sender, MouseEventArgs e)
@@ -1393,7 +1388,7 @@ namespace App.Choices
 
         private void OnSampleContextRemoveClick(object sender, EventArgs e)
         {
-            OnRemoveSampleClick((object)null, (EventArgs)null);
+            OnRemoveSampleClick(null, null);
         }
 
         private void OnSampleListMouseDown(object sender, MouseEventArgs e)
@@ -1429,7 +1424,7 @@ namespace App.Choices
                 }
                 // A clone, so editing the copy does not change the original.
                 sampleList.Items.Add(v.Clone());
-                Invoke((Delegate)new MethodInvoker(UpdateSampleCount));
+                Invoke(new MethodInvoker(UpdateSampleCount));
             }
         }
 
