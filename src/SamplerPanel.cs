@@ -43,14 +43,14 @@ namespace App.Choices
 		private System.ComponentModel.IContainer components;
 
 		private System.Windows.Forms.GroupBox groupBox5;
-		private KnobControl volumeSlider1;
-		private KnobControl volumeSlider4;
-		private KnobControl volumeSlider3;
-		private KnobControl volumeSlider2;
+		private KnobControl attackKnob;
+		private KnobControl releaseKnob;
+		private KnobControl sustainKnob;
+		private KnobControl decayKnob;
 		private System.Windows.Forms.GroupBox groupBox3;
-		private SequenceStrip nonVibratoSlider;
+		private SequenceStrip rangeStrip;
 		private System.Windows.Forms.GroupBox groupBox4;
-		private SequenceStrip toneSlider;
+		private SequenceStrip rootStrip;
 		private System.Windows.Forms.ToolTip toolTip;
 		private System.Windows.Forms.GroupBox groupBox1;
 		private System.Windows.Forms.Label label2;
@@ -62,7 +62,7 @@ namespace App.Choices
 		private System.Windows.Forms.Label label6;
 		private System.Windows.Forms.TextBox lengthTextBox;
 		private System.Windows.Forms.Label label7;
-		private System.Windows.Forms.ComboBox interpolation;
+		private System.Windows.Forms.ComboBox loopModeComboBox;
 		private System.Windows.Forms.Label label8;
 		private System.Windows.Forms.Label label9;
 		private System.Windows.Forms.TextBox startTextBox;
@@ -131,12 +131,12 @@ namespace App.Choices
 			// levels.
 			for(int i = 0; i < volumeList.Length; i++)
 			{
-				nonVibratoSlider.Levels[i] = volumeList[i];
-				toneSlider.Levels[i] = volumeList[i];	
+				rangeStrip.Levels[i] = volumeList[i];
+				rootStrip.Levels[i] = volumeList[i];	
 			}
 
-			nonVibratoSlider.Refresh();
-			toneSlider.Refresh();
+			rangeStrip.Refresh();
+			rootStrip.Refresh();
 		}
 
 		/// <summary>
@@ -165,8 +165,8 @@ namespace App.Choices
 			groupBox6.Enabled = m_controlsEnabled;
 			groupBox3.Enabled = m_controlsEnabled;
 			groupBox4.Enabled = m_controlsEnabled;
-			nonVibratoSlider.Active = m_controlsEnabled;
-			toneSlider.Active = m_controlsEnabled;
+			rangeStrip.Active = m_controlsEnabled;
+			rootStrip.Active = m_controlsEnabled;
 			noRetriggerCheckBox.Enabled = m_controlsEnabled;
 		
 			foreach(Control control in groupBox5.Controls)
@@ -280,10 +280,10 @@ namespace App.Choices
 				loopEndTextBox.Text = data.LoopEndOffset.ToString();
 				rateTextBox.Text = data.PlaybackRate.ToString();
 
-				volumeSlider1.Value = data.AttackRate;
-				volumeSlider2.Value = data.DecayRate;
-				volumeSlider3.Value = data.SustainLevel;
-				volumeSlider4.Value = data.ReleaseRate;
+				attackKnob.Value = data.AttackRate;
+				decayKnob.Value = data.DecayRate;
+				sustainKnob.Value = data.SustainLevel;
+				releaseKnob.Value = data.ReleaseRate;
 				volumeControl.Value = data.Volume;
 
 				if(data.NoRetrigger)
@@ -298,14 +298,14 @@ namespace App.Choices
 				int startKey = 0;
 				int stopKey = 0;
 
-				for(int i = 0; i < nonVibratoSlider.Selected.Length; i++)
+				for(int i = 0; i < rangeStrip.Selected.Length; i++)
 				{
-					nonVibratoSlider.Selected[i] = false;
-					toneSlider.Selected[i] = false;
+					rangeStrip.Selected[i] = false;
+					rootStrip.Selected[i] = false;
 				}
 
 				// Root key index is 12 per octave plus the note value; e.g. octave 3, note 4 gives
-				// key 40, which must lie inside toneSlider.Selected.
+				// key 40, which must lie inside rootStrip.Selected.
 				startKey = 12 * data.RootOctave;
 				startKey = startKey + (int)data.RootNote;
 
@@ -316,14 +316,14 @@ namespace App.Choices
 				stopKey = (12 * data.HighOctave);
 				stopKey = stopKey + (int)data.HighNote;
 
-				toneSlider.Selected[startKey] = true;
+				rootStrip.Selected[startKey] = true;
 
 				for(int i = end; i <= stopKey; i++)
 				{
-					nonVibratoSlider.Selected[i] = true;
+					rangeStrip.Selected[i] = true;
 				}
 
-				interpolation.SelectedIndex = (int)data.LoopKind;
+				loopModeComboBox.SelectedIndex = (int)data.LoopKind;
 
 				if(data.IsDirty())
 				{
@@ -440,10 +440,10 @@ namespace App.Choices
 
 				data.Volume = (byte)volumeControl.Value;
 
-				data.AttackRate = (byte)volumeSlider1.Value;
-				data.DecayRate = (byte)volumeSlider2.Value;
-				data.SustainLevel = (byte)volumeSlider3.Value;
-				data.ReleaseRate = (byte)volumeSlider4.Value;
+				data.AttackRate = (byte)attackKnob.Value;
+				data.DecayRate = (byte)decayKnob.Value;
+				data.SustainLevel = (byte)sustainKnob.Value;
+				data.ReleaseRate = (byte)releaseKnob.Value;
 
 				data.Length = UInt16.Parse(lengthTextBox.Text);			
 				data.PlaybackRate = UInt16.Parse(rateTextBox.Text);
@@ -460,9 +460,9 @@ namespace App.Choices
 
 				// Check startkey
 				int startKeyVert = -1;
-				for(int i = 0; i < nonVibratoSlider.Selected.Length; i++)
+				for(int i = 0; i < rangeStrip.Selected.Length; i++)
 				{
-					if(nonVibratoSlider.Selected[i] == true)
+					if(rangeStrip.Selected[i] == true)
 					{
 						startKeyVert = i;
 						break;
@@ -477,9 +477,9 @@ namespace App.Choices
 				}
 
 				int stopKeyVert = -1;
-				for(int i = nonVibratoSlider.Selected.Length - 1; i >= 0; i--)
+				for(int i = rangeStrip.Selected.Length - 1; i >= 0; i--)
 				{
-					if(nonVibratoSlider.Selected[i] == true)
+					if(rangeStrip.Selected[i] == true)
 					{
 						stopKeyVert = i;
 						break;
@@ -510,9 +510,9 @@ namespace App.Choices
 				startKeyVert = -1;
 				// The last slot of the root strip is never searched, so a root there is read as
 				// -1, the same as no root.
-				for(int i = 0; i < toneSlider.Selected.Length-1; i++)
+				for(int i = 0; i < rootStrip.Selected.Length-1; i++)
 				{
-					if(toneSlider.Selected[i] == true)
+					if(rootStrip.Selected[i] == true)
 					{
 						startKeyVert = i;
 						break;
@@ -538,7 +538,7 @@ namespace App.Choices
 				}
 
 				data.LoopKind = LoopMode.OneShot;
-				string loopText = interpolation.Text;
+				string loopText = loopModeComboBox.Text;
 				// Loop mode is found by comparing the combo text with its item strings; anything
 				// else is stored as no loop.
 				if(loopText == StringTable.GetString208())
@@ -748,12 +748,12 @@ namespace App.Choices
 			}
 		}
 
-		private void ToneSlider_MouseDown(object sender, MouseEventArgs e)
+		private void RateTextBox_MouseDown(object sender, MouseEventArgs e)
 		{
 			m_mouseDown = true;
 		}
 
-		private void ToneSlider_MouseUp(object sender, MouseEventArgs e)
+		private void RateTextBox_MouseUp(object sender, MouseEventArgs e)
 		{
 			m_mouseDown = false;
 			m_lastY = int.MinValue;
@@ -762,7 +762,7 @@ namespace App.Choices
 		/// <summary>
 		/// Changes the rate by dragging the mouse vertically and previews the last key
 		/// </summary>
-		private void ToneSlider_MouseMove(object sender, MouseEventArgs e)
+		private void RateTextBox_MouseMove(object sender, MouseEventArgs e)
 		{			
 			if(m_mouseDown == true)
 			{
@@ -848,7 +848,7 @@ namespace App.Choices
 			this.label5 = new System.Windows.Forms.Label();
 			this.label6 = new System.Windows.Forms.Label();
 			this.label7 = new System.Windows.Forms.Label();
-			this.interpolation = new System.Windows.Forms.ComboBox();
+			this.loopModeComboBox = new System.Windows.Forms.ComboBox();
 			this.label8 = new System.Windows.Forms.Label();
 			this.label9 = new System.Windows.Forms.Label();
 			this.label10 = new System.Windows.Forms.Label();
@@ -856,12 +856,12 @@ namespace App.Choices
 			this.label12 = new System.Windows.Forms.Label();
 			this.groupBox6 = new System.Windows.Forms.GroupBox();
 			this.volumeControl = new KnobControl();
-			this.toneSlider = new SequenceStrip();
-			this.nonVibratoSlider = new SequenceStrip();
-			this.volumeSlider4 = new KnobControl();
-			this.volumeSlider3 = new KnobControl();
-			this.volumeSlider2 = new KnobControl();
-			this.volumeSlider1 = new KnobControl();
+			this.rootStrip = new SequenceStrip();
+			this.rangeStrip = new SequenceStrip();
+			this.releaseKnob = new KnobControl();
+			this.sustainKnob = new KnobControl();
+			this.decayKnob = new KnobControl();
+			this.attackKnob = new KnobControl();
 			this.groupBox5.SuspendLayout();
 			this.groupBox3.SuspendLayout();
 			this.groupBox4.SuspendLayout();
@@ -871,10 +871,10 @@ namespace App.Choices
 			// 
 			// groupBox5
 			// 
-			this.groupBox5.Controls.Add(this.volumeSlider4);
-			this.groupBox5.Controls.Add(this.volumeSlider3);
-			this.groupBox5.Controls.Add(this.volumeSlider2);
-			this.groupBox5.Controls.Add(this.volumeSlider1);
+			this.groupBox5.Controls.Add(this.releaseKnob);
+			this.groupBox5.Controls.Add(this.sustainKnob);
+			this.groupBox5.Controls.Add(this.decayKnob);
+			this.groupBox5.Controls.Add(this.attackKnob);
 			this.groupBox5.Location = new System.Drawing.Point(277, 3);
 			this.groupBox5.Name = StringTable.GetString396();
 			this.groupBox5.Size = new System.Drawing.Size(210, 94);
@@ -884,7 +884,7 @@ namespace App.Choices
 			// 
 			// groupBox3
 			// 
-			this.groupBox3.Controls.Add(this.nonVibratoSlider);
+			this.groupBox3.Controls.Add(this.rangeStrip);
 			this.groupBox3.Location = new System.Drawing.Point(3, 230);
 			this.groupBox3.Name = StringTable.GetString398();
 			this.groupBox3.Size = new System.Drawing.Size(484, 47);
@@ -894,7 +894,7 @@ namespace App.Choices
 			// 
 			// groupBox4
 			// 
-			this.groupBox4.Controls.Add(this.toneSlider);
+			this.groupBox4.Controls.Add(this.rootStrip);
 			this.groupBox4.Location = new System.Drawing.Point(3, 283);
 			this.groupBox4.Name = StringTable.GetString400();
 			this.groupBox4.Size = new System.Drawing.Size(484, 47);
@@ -985,9 +985,9 @@ namespace App.Choices
 			this.rateTextBox.Text = StringTable.GetString407();
 			this.toolTip.SetToolTip(this.rateTextBox, StringTable.GetString419());
 			this.rateTextBox.TextChanged += new System.EventHandler(this.OnTextChanged);
-			this.rateTextBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ToneSlider_MouseDown);
-			this.rateTextBox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.ToneSlider_MouseMove);
-			this.rateTextBox.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ToneSlider_MouseUp);
+			this.rateTextBox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.RateTextBox_MouseDown);
+			this.rateTextBox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.RateTextBox_MouseMove);
+			this.rateTextBox.MouseUp += new System.Windows.Forms.MouseEventHandler(this.RateTextBox_MouseUp);
 			// 
 			// groupBox1
 			// 
@@ -1002,7 +1002,7 @@ namespace App.Choices
 			this.groupBox1.Controls.Add(this.label6);
 			this.groupBox1.Controls.Add(this.lengthTextBox);
 			this.groupBox1.Controls.Add(this.label7);
-			this.groupBox1.Controls.Add(this.interpolation);
+			this.groupBox1.Controls.Add(this.loopModeComboBox);
 			this.groupBox1.Controls.Add(this.label8);
 			this.groupBox1.Controls.Add(this.label9);
 			this.groupBox1.Controls.Add(this.startTextBox);
@@ -1081,19 +1081,19 @@ namespace App.Choices
 			this.label7.TabIndex = 13;
 			this.label7.Text = StringTable.GetString432();
 			// 
-			// interpolation
+			// loopModeComboBox
 			// 
-			this.interpolation.FormattingEnabled = true;
-			this.interpolation.Items.AddRange(new object[] {
+			this.loopModeComboBox.FormattingEnabled = true;
+			this.loopModeComboBox.Items.AddRange(new object[] {
             StringTable.GetString207(),
             StringTable.GetString208(),
             StringTable.GetString209()});
-			this.interpolation.Location = new System.Drawing.Point(151, 117);
-			this.interpolation.Name = StringTable.GetString433();
-			this.interpolation.Size = new System.Drawing.Size(95, 21);
-			this.interpolation.TabIndex = 12;
-			this.interpolation.Text = StringTable.GetString207();
-			this.interpolation.SelectedIndexChanged += new System.EventHandler(this.NotifyDataChanged);
+			this.loopModeComboBox.Location = new System.Drawing.Point(151, 117);
+			this.loopModeComboBox.Name = StringTable.GetString433();
+			this.loopModeComboBox.Size = new System.Drawing.Size(95, 21);
+			this.loopModeComboBox.TabIndex = 12;
+			this.loopModeComboBox.Text = StringTable.GetString207();
+			this.loopModeComboBox.SelectedIndexChanged += new System.EventHandler(this.NotifyDataChanged);
 			// 
 			// label8
 			// 
@@ -1164,81 +1164,81 @@ namespace App.Choices
 			this.volumeControl.OffsetX = 7;
 			this.volumeControl.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
-			// toneSlider
+			// rootStrip
 			// 
-			this.toneSlider.Active = false;
-			this.toneSlider.Location = new System.Drawing.Point(6, 17);
-			this.toneSlider.Name = StringTable.GetString442();
-			this.toneSlider.Size = new System.Drawing.Size(470, 22);
-			this.toneSlider.TabIndex = 0;
-			this.toneSlider.RangeSelectEnabled = false;
-			this.toneSlider.Activated += new SequenceStrip.PlainHandler(this.NotifyDataChangedRoot);
-			this.toneSlider.SelectionChanged += new SequenceStrip.IndexChangedHandler(this.NotifyDataChangedPlayBack);
-			this.toneSlider.Released += new SequenceStrip.IndexChangedHandler(this.NotifyDataChangedStopWave);
+			this.rootStrip.Active = false;
+			this.rootStrip.Location = new System.Drawing.Point(6, 17);
+			this.rootStrip.Name = StringTable.GetString442();
+			this.rootStrip.Size = new System.Drawing.Size(470, 22);
+			this.rootStrip.TabIndex = 0;
+			this.rootStrip.RangeSelectEnabled = false;
+			this.rootStrip.Activated += new SequenceStrip.PlainHandler(this.NotifyDataChangedRoot);
+			this.rootStrip.SelectionChanged += new SequenceStrip.IndexChangedHandler(this.NotifyDataChangedPlayBack);
+			this.rootStrip.Released += new SequenceStrip.IndexChangedHandler(this.NotifyDataChangedStopWave);
 			// 
-			// nonVibratoSlider
+			// rangeStrip
 			// 
-			this.nonVibratoSlider.Active = false;
-			this.nonVibratoSlider.Location = new System.Drawing.Point(6, 17);
-			this.nonVibratoSlider.Name = StringTable.GetString443();
-			this.nonVibratoSlider.Size = new System.Drawing.Size(470, 22);
-			this.nonVibratoSlider.TabIndex = 0;
-			this.nonVibratoSlider.RangeSelectEnabled = true;
-			this.nonVibratoSlider.Activated += new SequenceStrip.PlainHandler(this.NotifyDataChangedRange);
-			this.nonVibratoSlider.SelectionChanged += new SequenceStrip.IndexChangedHandler(this.NotifyDataChangedPlayBackEnvelope);
-			this.nonVibratoSlider.Released += new SequenceStrip.IndexChangedHandler(this.NotifyDataChangedStopWaveEnvelope);
+			this.rangeStrip.Active = false;
+			this.rangeStrip.Location = new System.Drawing.Point(6, 17);
+			this.rangeStrip.Name = StringTable.GetString443();
+			this.rangeStrip.Size = new System.Drawing.Size(470, 22);
+			this.rangeStrip.TabIndex = 0;
+			this.rangeStrip.RangeSelectEnabled = true;
+			this.rangeStrip.Activated += new SequenceStrip.PlainHandler(this.NotifyDataChangedRange);
+			this.rangeStrip.SelectionChanged += new SequenceStrip.IndexChangedHandler(this.NotifyDataChangedPlayBackEnvelope);
+			this.rangeStrip.Released += new SequenceStrip.IndexChangedHandler(this.NotifyDataChangedStopWaveEnvelope);
 			// 
-			// volumeSlider4
+			// releaseKnob
 			// 
-			this.volumeSlider4.Active = false;
-			this.volumeSlider4.Diameter = 30;
-			this.volumeSlider4.Location = new System.Drawing.Point(162, 19);
-			this.volumeSlider4.Name = StringTable.GetString444();
-			this.volumeSlider4.Size = new System.Drawing.Size(46, 69);
-			this.volumeSlider4.TabIndex = 3;
-			this.volumeSlider4.Label = StringTable.GetString445();
-			this.volumeSlider4.Value = 64;
-			this.volumeSlider4.OffsetX = 7;
-			this.volumeSlider4.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
+			this.releaseKnob.Active = false;
+			this.releaseKnob.Diameter = 30;
+			this.releaseKnob.Location = new System.Drawing.Point(162, 19);
+			this.releaseKnob.Name = StringTable.GetString444();
+			this.releaseKnob.Size = new System.Drawing.Size(46, 69);
+			this.releaseKnob.TabIndex = 3;
+			this.releaseKnob.Label = StringTable.GetString445();
+			this.releaseKnob.Value = 64;
+			this.releaseKnob.OffsetX = 7;
+			this.releaseKnob.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
-			// volumeSlider3
+			// sustainKnob
 			// 
-			this.volumeSlider3.Active = false;
-			this.volumeSlider3.Diameter = 30;
-			this.volumeSlider3.Location = new System.Drawing.Point(110, 19);
-			this.volumeSlider3.Name = StringTable.GetString446();
-			this.volumeSlider3.Size = new System.Drawing.Size(46, 69);
-			this.volumeSlider3.TabIndex = 2;
-			this.volumeSlider3.Label = StringTable.GetString447();
-			this.volumeSlider3.Value = 255;
-			this.volumeSlider3.OffsetX = 7;
-			this.volumeSlider3.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
+			this.sustainKnob.Active = false;
+			this.sustainKnob.Diameter = 30;
+			this.sustainKnob.Location = new System.Drawing.Point(110, 19);
+			this.sustainKnob.Name = StringTable.GetString446();
+			this.sustainKnob.Size = new System.Drawing.Size(46, 69);
+			this.sustainKnob.TabIndex = 2;
+			this.sustainKnob.Label = StringTable.GetString447();
+			this.sustainKnob.Value = 255;
+			this.sustainKnob.OffsetX = 7;
+			this.sustainKnob.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
-			// volumeSlider2
+			// decayKnob
 			// 
-			this.volumeSlider2.Active = false;
-			this.volumeSlider2.Diameter = 30;
-			this.volumeSlider2.Location = new System.Drawing.Point(58, 19);
-			this.volumeSlider2.Name = StringTable.GetString448();
-			this.volumeSlider2.Size = new System.Drawing.Size(46, 69);
-			this.volumeSlider2.TabIndex = 1;
-			this.volumeSlider2.Label = StringTable.GetString449();
-			this.volumeSlider2.Value = 0;
-			this.volumeSlider2.OffsetX = 7;
-			this.volumeSlider2.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
+			this.decayKnob.Active = false;
+			this.decayKnob.Diameter = 30;
+			this.decayKnob.Location = new System.Drawing.Point(58, 19);
+			this.decayKnob.Name = StringTable.GetString448();
+			this.decayKnob.Size = new System.Drawing.Size(46, 69);
+			this.decayKnob.TabIndex = 1;
+			this.decayKnob.Label = StringTable.GetString449();
+			this.decayKnob.Value = 0;
+			this.decayKnob.OffsetX = 7;
+			this.decayKnob.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
-			// volumeSlider1
+			// attackKnob
 			// 
-			this.volumeSlider1.Active = false;
-			this.volumeSlider1.Diameter = 30;
-			this.volumeSlider1.Location = new System.Drawing.Point(6, 19);
-			this.volumeSlider1.Name = StringTable.GetString450();
-			this.volumeSlider1.Size = new System.Drawing.Size(46, 69);
-			this.volumeSlider1.TabIndex = 0;
-			this.volumeSlider1.Label = StringTable.GetString451();
-			this.volumeSlider1.Value = 0;
-			this.volumeSlider1.OffsetX = 7;
-			this.volumeSlider1.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
+			this.attackKnob.Active = false;
+			this.attackKnob.Diameter = 30;
+			this.attackKnob.Location = new System.Drawing.Point(6, 19);
+			this.attackKnob.Name = StringTable.GetString450();
+			this.attackKnob.Size = new System.Drawing.Size(46, 69);
+			this.attackKnob.TabIndex = 0;
+			this.attackKnob.Label = StringTable.GetString451();
+			this.attackKnob.Value = 0;
+			this.attackKnob.OffsetX = 7;
+			this.attackKnob.ValueChanged += new KnobControl.ValueChangedHandler(this.NotifyDataChanged);
 			// 
 			// SamplerPanel
 			// 

@@ -120,7 +120,7 @@ namespace App.Tests
                 SamplerPanel panel = h.Get<SamplerPanel>("samplerPanel");
                 Assert.True(panel.ControlsEnabled);
                 Harness.Get<TextBox>(panel, "waveIndexTextBox").Text = "0";
-                KnobControl attack = Harness.Get<KnobControl>(panel, "volumeSlider1");
+                KnobControl attack = Harness.Get<KnobControl>(panel, "attackKnob");
                 Harness.Call(attack, "usMouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 5, 50, 0));
                 Harness.Call(attack, "usMouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, 5, 40, 0));
                 WaveSample edited = (WaveSample)h.Samples.Items[0];
@@ -176,7 +176,7 @@ namespace App.Tests
                 h.Click("OnAddSampleClick");
                 h.Samples.Items.Add(new WaveSample { LowOctave = 5, LowNote = Note.D, HighOctave = 6 });
                 h.Call("UpdateSampleCount");
-                SequenceStrip strip = Harness.Get<SequenceStrip>(h.Get<SamplerPanel>("samplerPanel"), "nonVibratoSlider");
+                SequenceStrip strip = Harness.Get<SequenceStrip>(h.Get<SamplerPanel>("samplerPanel"), "rangeStrip");
                 Assert.Equal(new[] { 0, 1, 1, 2, 2, 1, 0 }, new[] { 23, 24, 61, 62, 72, 84, 85 }.Select(k => strip.Levels[k]));
             }
         }

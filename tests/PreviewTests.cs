@@ -66,7 +66,7 @@ namespace App.Tests
                 Harness.Get<TextBox>(panel, "waveIndexTextBox").Text = "0";
                 TextBox rate = Harness.Get<TextBox>(panel, "rateTextBox");
                 rate.Text = "12000";
-                SequenceStrip root = Harness.Get<SequenceStrip>(panel, "toneSlider");
+                SequenceStrip root = Harness.Get<SequenceStrip>(panel, "rootStrip");
                 ToneGenerator tone = h.Get<ToneGenerator>("toneGenerator");
                 MouseEventArgs firstKey = new MouseEventArgs(MouseButtons.Left, 1, 4, 15, 0);
                 Harness.Call(root, "myClick", null, firstKey);
