@@ -79,21 +79,21 @@ namespace App.Choices
             }
             
             sampleRateInInfoLabel.Text = Wave.SampleRate.ToString();
-            sampleRateInInfoLabel2.Text = Wave.BitsPerSample.ToString();
+            bitsInfoLabel.Text = Wave.BitsPerSample.ToString();
             
 
-            downRadioButton.Enabled = true;
+            firstChannelRadioButton.Enabled = true;
             // Checking the first-channel option resets any earlier choice each time the info is
             // refreshed.
-            downRadioButton.Checked = true;
-            sketchRadioButton.Enabled = true;
-            qualityRadioButton.Enabled = true;
+            firstChannelRadioButton.Checked = true;
+            mixRadioButton.Enabled = true;
+            secondChannelRadioButton.Enabled = true;
             // A mix or second channel needs more than one channel, so those choices are disabled
             // for one.
             if (Wave.Channels == 1)
             {
-                sketchRadioButton.Enabled = false;
-                qualityRadioButton.Enabled = false;
+                mixRadioButton.Enabled = false;
+                secondChannelRadioButton.Enabled = false;
             }
 
             HelpCalc();
@@ -111,10 +111,10 @@ namespace App.Choices
         private void HelpCalc()
         {
             double maxNL = MaxSamples;
-            WaveSample hLp = new WaveSample();
+            WaveSample sample = new WaveSample();
             // The budget shrinks by the reserved amount per unit on the numeric control; with
             // 32768 and a reservation of 100 per unit at value 3, 32468 remain.
-            maxNL -= hLp.RecordSize*(int)memBufferProLimitNumericUpDown.Value;
+            maxNL -= sample.RecordSize*(int)memBufferProLimitNumericUpDown.Value;
             maxNLimit = maxNL;
 
             double HSparsity = (double)reductionStrenghNumericUpDown.Value;
@@ -221,7 +221,7 @@ namespace App.Choices
                 return;
             }
 
-            if (sketchRadioButton.Checked) 
+            if (mixRadioButton.Checked) 
             {
                 for (int i = 0; i < Wave.Frames[0].Count; i++)
                 {
@@ -239,7 +239,7 @@ namespace App.Choices
             else
             {
                 int HChannel = 0;
-                if (qualityRadioButton.Checked)
+                if (secondChannelRadioButton.Checked)
                 {
                     // Picks the second channel; only reachable when the option was enabled, i.e.
                     // Channels is not 1.
@@ -453,19 +453,19 @@ namespace App.Choices
             this.signalLenghtInfoLabel = new System.Windows.Forms.Label();
             this.sampleRateInInfoLabel = new System.Windows.Forms.Label();
             this.channelsInfoLabel = new System.Windows.Forms.Label();
-            this.sampleRateInInfoLabel2 = new System.Windows.Forms.Label();
+            this.bitsInfoLabel = new System.Windows.Forms.Label();
             this.fileNameInfoLabel = new System.Windows.Forms.Label();
             this.signalLengthLabel = new System.Windows.Forms.Label();
             this.sampleRateLabel = new System.Windows.Forms.Label();
             this.channelsLabel = new System.Windows.Forms.Label();
-            this.sampleRateLabel2 = new System.Windows.Forms.Label();
+            this.bitsLabel = new System.Windows.Forms.Label();
             this.fileNameLabel = new System.Windows.Forms.Label();
             this.channelGroupBox = new System.Windows.Forms.GroupBox();
             this.avaraging = new System.Windows.Forms.CheckBox();
             this.normalise = new System.Windows.Forms.CheckBox();
-            this.sketchRadioButton = new System.Windows.Forms.RadioButton();
-            this.qualityRadioButton = new System.Windows.Forms.RadioButton();
-            this.downRadioButton = new System.Windows.Forms.RadioButton();
+            this.mixRadioButton = new System.Windows.Forms.RadioButton();
+            this.secondChannelRadioButton = new System.Windows.Forms.RadioButton();
+            this.firstChannelRadioButton = new System.Windows.Forms.RadioButton();
             this.limitGroupBox = new System.Windows.Forms.GroupBox();
             this.letsGoButton = new System.Windows.Forms.Button();
             this.memBufferProLimitLabel = new System.Windows.Forms.Label();
@@ -488,12 +488,12 @@ namespace App.Choices
             this.infoGroupBox.Controls.Add(this.signalLenghtInfoLabel);
             this.infoGroupBox.Controls.Add(this.sampleRateInInfoLabel);
             this.infoGroupBox.Controls.Add(this.channelsInfoLabel);
-            this.infoGroupBox.Controls.Add(this.sampleRateInInfoLabel2);
+            this.infoGroupBox.Controls.Add(this.bitsInfoLabel);
             this.infoGroupBox.Controls.Add(this.fileNameInfoLabel);
             this.infoGroupBox.Controls.Add(this.signalLengthLabel);
             this.infoGroupBox.Controls.Add(this.sampleRateLabel);
             this.infoGroupBox.Controls.Add(this.channelsLabel);
-            this.infoGroupBox.Controls.Add(this.sampleRateLabel2);
+            this.infoGroupBox.Controls.Add(this.bitsLabel);
             this.infoGroupBox.Controls.Add(this.fileNameLabel);
             this.infoGroupBox.Location = new System.Drawing.Point(12, 12);
             this.infoGroupBox.Name = StringTable.GetString276();
@@ -529,14 +529,14 @@ namespace App.Choices
             this.channelsInfoLabel.TabIndex = 13;
             this.channelsInfoLabel.Text = StringTable.GetString283();
             // 
-            // sampleRateInInfoLabel2
+            // bitsInfoLabel
             // 
-            this.sampleRateInInfoLabel2.AutoSize = true;
-            this.sampleRateInInfoLabel2.Location = new System.Drawing.Point(111, 29);
-            this.sampleRateInInfoLabel2.Name = StringTable.GetString284();
-            this.sampleRateInInfoLabel2.Size = new System.Drawing.Size(83, 13);
-            this.sampleRateInInfoLabel2.TabIndex = 12;
-            this.sampleRateInInfoLabel2.Text = StringTable.GetString285();
+            this.bitsInfoLabel.AutoSize = true;
+            this.bitsInfoLabel.Location = new System.Drawing.Point(111, 29);
+            this.bitsInfoLabel.Name = StringTable.GetString284();
+            this.bitsInfoLabel.Size = new System.Drawing.Size(83, 13);
+            this.bitsInfoLabel.TabIndex = 12;
+            this.bitsInfoLabel.Text = StringTable.GetString285();
             // 
             // fileNameInfoLabel
             // 
@@ -577,15 +577,15 @@ namespace App.Choices
             this.channelsLabel.TabIndex = 8;
             this.channelsLabel.Text = StringTable.GetString293();
             // 
-            // sampleRateLabel2
+            // bitsLabel
             // 
-            this.sampleRateLabel2.AutoSize = true;
-            this.sampleRateLabel2.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
-            this.sampleRateLabel2.Location = new System.Drawing.Point(31, 29);
-            this.sampleRateLabel2.Name = StringTable.GetString294();
-            this.sampleRateLabel2.Size = new System.Drawing.Size(84, 13);
-            this.sampleRateLabel2.TabIndex = 7;
-            this.sampleRateLabel2.Text = StringTable.GetString295();
+            this.bitsLabel.AutoSize = true;
+            this.bitsLabel.ForeColor = System.Drawing.SystemColors.ControlDarkDark;
+            this.bitsLabel.Location = new System.Drawing.Point(31, 29);
+            this.bitsLabel.Name = StringTable.GetString294();
+            this.bitsLabel.Size = new System.Drawing.Size(84, 13);
+            this.bitsLabel.TabIndex = 7;
+            this.bitsLabel.Text = StringTable.GetString295();
             // 
             // fileNameLabel
             // 
@@ -601,9 +601,9 @@ namespace App.Choices
             // 
             this.channelGroupBox.Controls.Add(this.avaraging);
             this.channelGroupBox.Controls.Add(this.normalise);
-            this.channelGroupBox.Controls.Add(this.sketchRadioButton);
-            this.channelGroupBox.Controls.Add(this.qualityRadioButton);
-            this.channelGroupBox.Controls.Add(this.downRadioButton);
+            this.channelGroupBox.Controls.Add(this.mixRadioButton);
+            this.channelGroupBox.Controls.Add(this.secondChannelRadioButton);
+            this.channelGroupBox.Controls.Add(this.firstChannelRadioButton);
             this.channelGroupBox.Location = new System.Drawing.Point(261, 12);
             this.channelGroupBox.Name = StringTable.GetString2();
             this.channelGroupBox.Size = new System.Drawing.Size(316, 92);
@@ -633,41 +633,41 @@ namespace App.Choices
             this.toolTip.SetToolTip(this.normalise, StringTable.GetString304());
             this.normalise.UseVisualStyleBackColor = true;
             // 
-            // sketchRadioButton
+            // mixRadioButton
             // 
-            this.sketchRadioButton.AutoSize = true;
-            this.sketchRadioButton.Location = new System.Drawing.Point(15, 60);
-            this.sketchRadioButton.Name = StringTable.GetString305();
-            this.sketchRadioButton.Size = new System.Drawing.Size(100, 17);
-            this.sketchRadioButton.TabIndex = 2;
-            this.sketchRadioButton.TabStop = true;
-            this.sketchRadioButton.Text = StringTable.GetString306();
-            this.toolTip.SetToolTip(this.sketchRadioButton, StringTable.GetString307());
-            this.sketchRadioButton.UseVisualStyleBackColor = true;
+            this.mixRadioButton.AutoSize = true;
+            this.mixRadioButton.Location = new System.Drawing.Point(15, 60);
+            this.mixRadioButton.Name = StringTable.GetString305();
+            this.mixRadioButton.Size = new System.Drawing.Size(100, 17);
+            this.mixRadioButton.TabIndex = 2;
+            this.mixRadioButton.TabStop = true;
+            this.mixRadioButton.Text = StringTable.GetString306();
+            this.toolTip.SetToolTip(this.mixRadioButton, StringTable.GetString307());
+            this.mixRadioButton.UseVisualStyleBackColor = true;
             // 
-            // qualityRadioButton
+            // secondChannelRadioButton
             // 
-            this.qualityRadioButton.AutoSize = true;
-            this.qualityRadioButton.Location = new System.Drawing.Point(15, 37);
-            this.qualityRadioButton.Name = StringTable.GetString308();
-            this.qualityRadioButton.Size = new System.Drawing.Size(114, 17);
-            this.qualityRadioButton.TabIndex = 1;
-            this.qualityRadioButton.TabStop = true;
-            this.qualityRadioButton.Text = StringTable.GetString309();
-            this.toolTip.SetToolTip(this.qualityRadioButton, StringTable.GetString310());
-            this.qualityRadioButton.UseVisualStyleBackColor = true;
+            this.secondChannelRadioButton.AutoSize = true;
+            this.secondChannelRadioButton.Location = new System.Drawing.Point(15, 37);
+            this.secondChannelRadioButton.Name = StringTable.GetString308();
+            this.secondChannelRadioButton.Size = new System.Drawing.Size(114, 17);
+            this.secondChannelRadioButton.TabIndex = 1;
+            this.secondChannelRadioButton.TabStop = true;
+            this.secondChannelRadioButton.Text = StringTable.GetString309();
+            this.toolTip.SetToolTip(this.secondChannelRadioButton, StringTable.GetString310());
+            this.secondChannelRadioButton.UseVisualStyleBackColor = true;
             // 
-            // downRadioButton
+            // firstChannelRadioButton
             // 
-            this.downRadioButton.AutoSize = true;
-            this.downRadioButton.Location = new System.Drawing.Point(15, 14);
-            this.downRadioButton.Name = StringTable.GetString311();
-            this.downRadioButton.Size = new System.Drawing.Size(142, 17);
-            this.downRadioButton.TabIndex = 0;
-            this.downRadioButton.TabStop = true;
-            this.downRadioButton.Text = StringTable.GetString312();
-            this.toolTip.SetToolTip(this.downRadioButton, StringTable.GetString313());
-            this.downRadioButton.UseVisualStyleBackColor = true;
+            this.firstChannelRadioButton.AutoSize = true;
+            this.firstChannelRadioButton.Location = new System.Drawing.Point(15, 14);
+            this.firstChannelRadioButton.Name = StringTable.GetString311();
+            this.firstChannelRadioButton.Size = new System.Drawing.Size(142, 17);
+            this.firstChannelRadioButton.TabIndex = 0;
+            this.firstChannelRadioButton.TabStop = true;
+            this.firstChannelRadioButton.Text = StringTable.GetString312();
+            this.toolTip.SetToolTip(this.firstChannelRadioButton, StringTable.GetString313());
+            this.firstChannelRadioButton.UseVisualStyleBackColor = true;
             // 
             // limitGroupBox
             // 
@@ -815,17 +815,17 @@ namespace App.Choices
         private System.Windows.Forms.Label signalLenghtInfoLabel;
         private System.Windows.Forms.Label sampleRateInInfoLabel;
         private System.Windows.Forms.Label channelsInfoLabel;
-        private System.Windows.Forms.Label sampleRateInInfoLabel2;
+        private System.Windows.Forms.Label bitsInfoLabel;
         private System.Windows.Forms.Label fileNameInfoLabel;
         private System.Windows.Forms.Label signalLengthLabel;
         private System.Windows.Forms.Label sampleRateLabel;
         private System.Windows.Forms.Label channelsLabel;
-        private System.Windows.Forms.Label sampleRateLabel2;
+        private System.Windows.Forms.Label bitsLabel;
         private System.Windows.Forms.Label fileNameLabel;
         private System.Windows.Forms.GroupBox channelGroupBox;
-        private System.Windows.Forms.RadioButton sketchRadioButton;
-        private System.Windows.Forms.RadioButton qualityRadioButton;
-        private System.Windows.Forms.RadioButton downRadioButton;
+        private System.Windows.Forms.RadioButton mixRadioButton;
+        private System.Windows.Forms.RadioButton secondChannelRadioButton;
+        private System.Windows.Forms.RadioButton firstChannelRadioButton;
         private System.Windows.Forms.CheckBox avaraging;
         private System.Windows.Forms.CheckBox normalise;
         private System.Windows.Forms.GroupBox limitGroupBox;

@@ -19,7 +19,7 @@ namespace App.Tests
                 string[] shown = null;
                 h.OnDialog = f =>
                 {
-                    shown = new[] { "channelsInfoLabel", "sampleRateInInfoLabel", "sampleRateInInfoLabel2", "signalLenghtInfoLabel" }
+                    shown = new[] { "channelsInfoLabel", "sampleRateInInfoLabel", "bitsInfoLabel", "signalLenghtInfoLabel" }
                         .Select(n => Harness.Get<Label>(f, n).Text).ToArray();
                     Harness.Call(f, "letsGoButton_Click", null, EventArgs.Empty);
                 };
@@ -124,17 +124,17 @@ namespace App.Tests
         {
             double[] left = { 0.5, 0.25 }, right = { -0.1, 0.75 };
             Func<string, SampleTrack> pick = radio => RunDialog(Stereo(left, right), 32768, d => Harness.Get<RadioButton>(d, radio).Checked = true);
-            Assert.Equal(new[] { 0.5f, 0.25f }, pick("downRadioButton").Samples);
-            Assert.Equal(new[] { -0.1f, 0.75f }, pick("qualityRadioButton").Samples);
-            Assert.Equal(new[] { 0.2f, 0.5f }, pick("sketchRadioButton").Samples);
+            Assert.Equal(new[] { 0.5f, 0.25f }, pick("firstChannelRadioButton").Samples);
+            Assert.Equal(new[] { -0.1f, 0.75f }, pick("secondChannelRadioButton").Samples);
+            Assert.Equal(new[] { 0.2f, 0.5f }, pick("mixRadioButton").Samples);
 
             WaveData mono = new WaveData { Name = "m", Channels = 1, SampleRate = 8000, BitsPerSample = 8 };
             mono.Frames.Add(new List<double> { 0.1 });
             SampleTrack track = RunDialog(mono, 32768, d =>
             {
-                Assert.True(Harness.Get<RadioButton>(d, "downRadioButton").Enabled);
-                Assert.False(Harness.Get<RadioButton>(d, "qualityRadioButton").Enabled);
-                Assert.False(Harness.Get<RadioButton>(d, "sketchRadioButton").Enabled);
+                Assert.True(Harness.Get<RadioButton>(d, "firstChannelRadioButton").Enabled);
+                Assert.False(Harness.Get<RadioButton>(d, "secondChannelRadioButton").Enabled);
+                Assert.False(Harness.Get<RadioButton>(d, "mixRadioButton").Enabled);
             });
             Assert.Equal("m", track.Name);
             Assert.Equal(8000, track.SampleRate);
@@ -188,7 +188,7 @@ namespace App.Tests
                 string[] shown = null;
                 h.OnDialog = f =>
                 {
-                    shown = new[] { "channelsInfoLabel", "sampleRateInInfoLabel", "sampleRateInInfoLabel2", "signalLenghtInfoLabel" }
+                    shown = new[] { "channelsInfoLabel", "sampleRateInInfoLabel", "bitsInfoLabel", "signalLenghtInfoLabel" }
                         .Select(n => Harness.Get<Label>(f, n).Text).ToArray();
                     Harness.Call(f, "hopLimitButton_Click", null, EventArgs.Empty);
                 };
