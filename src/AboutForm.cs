@@ -11,7 +11,7 @@ namespace App.Choices
     {
         private System.ComponentModel.IContainer components;
         GroupBox gbox;
-        EmbossedButton halle;
+        EmbossedButton closeButton;
         EmbossedLabel labInfo;
         EmbossedLabel labSubtitle;
         EmbossedLabel labTitle;
@@ -32,7 +32,7 @@ namespace App.Choices
         {
             InitializeComponent();
         }
-        private void halle_Click(object sender, EventArgs e)
+        private void closeButton_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -73,7 +73,7 @@ namespace App.Choices
             labLine2 = new EmbossedLabel();
             labLine1 = new EmbossedLabel();
             labVersNr = new EmbossedLabel();
-            halle = new EmbossedButton();
+            closeButton = new EmbossedButton();
             labInfo = new EmbossedLabel();
             labSubtitle = new EmbossedLabel();
             labTitle = new EmbossedLabel();
@@ -94,7 +94,7 @@ namespace App.Choices
             gbox.Controls.Add(labLine2);
             gbox.Controls.Add(labLine1);
             gbox.Controls.Add(labVersNr);
-            gbox.Controls.Add(halle);
+            gbox.Controls.Add(closeButton);
             gbox.Controls.Add(labInfo);
             gbox.Controls.Add(labSubtitle);
             gbox.Controls.Add(labTitle);
@@ -212,15 +212,15 @@ namespace App.Choices
             labVersNr.TabIndex = 4;
             labVersNr.Text = StringTable.GetString26();
             // 
-            // halle
+            // closeButton
             // 
-            halle.Location = new System.Drawing.Point(119, 402);
-            halle.Name = StringTable.GetString27();
-            halle.Size = new System.Drawing.Size(140, 48);
-            halle.TabIndex = 3;
-            halle.Text = StringTable.GetString28();
-            halle.UseVisualStyleBackColor = true;
-            halle.Click += new EventHandler(halle_Click);
+            closeButton.Location = new System.Drawing.Point(119, 402);
+            closeButton.Name = StringTable.GetString27();
+            closeButton.Size = new System.Drawing.Size(140, 48);
+            closeButton.TabIndex = 3;
+            closeButton.Text = StringTable.GetString28();
+            closeButton.UseVisualStyleBackColor = true;
+            closeButton.Click += new EventHandler(closeButton_Click);
             // 
             // labInfo
             // 

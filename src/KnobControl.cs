@@ -83,28 +83,28 @@ namespace App.Choices
 
         }
 
-        int _Step = 15;
-        int _Radius = 30;
+        int _OffsetY = 15;
+        int _Diameter = 30;
 
         /// <summary>
-        /// Despite its name this sets _Radius, which Draw passes as the ellipse width and height,
-        /// so it acts as the knob's diameter in pixels, never below 20.
+        /// Draw passes _Diameter as the ellipse width and height, so it is the knob's diameter in
+        /// pixels, never below 20.
         /// </summary>
         public int Diameter
         {
             get
             {
-                return _Radius; 
+                return _Diameter; 
             }
             set
             {
                 if (value < 20)
                 {
-                    _Radius = 20;
+                    _Diameter = 20;
                     Invalidate();
                     return;
                 }
-                _Radius = value;
+                _Diameter = value;
                 Invalidate();
             }
         }
@@ -143,10 +143,10 @@ namespace App.Choices
         {            
             Pen p= new Pen(LineColor, 2);
             Pen p2 = new Pen(OutlineColor, 10);
-            g.FillEllipse(Brushes.LightGray, 0 + _OffsetX, 0 + _Step, _Radius, _Radius);
-            g.DrawEllipse(p, 0 + _OffsetX, 0 + _Step, _Radius, _Radius);
+            g.FillEllipse(Brushes.LightGray, 0 + _OffsetX, 0 + _OffsetY, _Diameter, _Diameter);
+            g.DrawEllipse(p, 0 + _OffsetX, 0 + _OffsetY, _Diameter, _Diameter);
             Pen p3 = new Pen(Color.FromArgb(255, 96, 96, 96), 2);
-            g.DrawEllipse(p3, 0 + _OffsetX+1, 0 + _Step+1, _Radius-2, _Radius-2);
+            g.DrawEllipse(p3, 0 + _OffsetX+1, 0 + _OffsetY+1, _Diameter-2, _Diameter-2);
                                      
             double value = Value;
             // The cast to double keeps 290/255 from collapsing to 1 under integer division.
@@ -154,12 +154,12 @@ namespace App.Choices
             // The arc sweep maps 0..255 linearly onto 0..290 degrees, starting at 118 degrees; 255
             // gives 290 + 118 = 408, so the 20-degree indicator wraps past the start of the
             // circle.
-            g.DrawArc(p2, 5+_OffsetX, 5 + _Step, _Radius - 10, _Radius - 10, (int)value + 118, 20);
-            int w = _Radius / 2 + _OffsetX;
+            g.DrawArc(p2, 5+_OffsetX, 5 + _OffsetY, _Diameter - 10, _Diameter - 10, (int)value + 118, 20);
+            int w = _Diameter / 2 + _OffsetX;
             // The value label is centred under the knob by subtracting half its current width;
             // with radius 30, offset 0 and a label 13 wide, it sits at x = 15 - 6 = 9.
             w -= lblVal.Width / 2;
-            lblVal.Location = new System.Drawing.Point(w, _Radius + 10 + _Step );
+            lblVal.Location = new System.Drawing.Point(w, _Diameter + 10 + _OffsetY );
             lblVal.Text = Value.ToString();
             lblText.Text = _Text;
             p.Dispose();

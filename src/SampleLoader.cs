@@ -84,11 +84,10 @@ namespace App.Choices
             NAudio.Wave.WaveFileReader reader = null;
             try
             {
-                SampleTrack datafl = new SampleTrack();
+                SampleTrack track = new SampleTrack();
 
                 reader = new NAudio.Wave.WaveFileReader(path);
-                NAudio.Wave.WaveFormat wav1440 = reader.WaveFormat;
-                datafl.SampleRate = wav1440.SampleRate;
+                track.SampleRate = reader.WaveFormat.SampleRate;
 
                 float fl = 0;
                 // reader.Length counts bytes, not frames, so the loop really ends on the null
@@ -108,12 +107,12 @@ namespace App.Choices
                     // Mean of all channels, e.g. stereo 0.5 and -0.1 gives 0.2.
                     fl = fl / samples.Length;
 
-                    datafl.Samples.Add(fl);
+                    track.Samples.Add(fl);
                 }
 
                 reader.Dispose();
 
-                return datafl;
+                return track;
             }
             catch (Exception)
             {

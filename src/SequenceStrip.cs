@@ -77,7 +77,7 @@ namespace App.Choices {
             if (IsHandleCreated) {
                 // Invoke runs the drawing synchronously on the thread that owns the handle, using
                 // the Graphics from this paint event. It is skipped until a handle exists.
-                Invoke(new PaintHandler(invalidate), new object[] { pe.Graphics });
+                Invoke(new PaintHandler(drawCells), new object[] { pe.Graphics });
             }
         }
 
@@ -86,7 +86,7 @@ namespace App.Choices {
         /// after a paint. For each cell, the level colour is drawn first, then the selection fill
         /// unless the level is 2, then the outline last so the lines stay on top.
         /// </summary>
-        private void invalidate(Graphics graphicsIn) {
+        private void drawCells(Graphics graphicsIn) {
             Graphics g = graphicsIn;
 
             int curCounter = 0;
