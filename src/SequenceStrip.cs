@@ -19,7 +19,7 @@ namespace App.Choices {
         /// </summary>
         int anchorIndex = -1;
         public bool[] Selected = new bool[255];
-        public Summary[] Cells = new Summary[255];
+        public StripCell[] Cells = new StripCell[255];
         public int[] Levels = new int[255];
         private Color activeFillColor = Color.PeachPuff;
         private Color inactiveFillColor = Color.DimGray;
@@ -62,10 +62,10 @@ namespace App.Choices {
             // scratch on each paint.
             this.SetStyle(ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 
-            // Every Summary is created up front, so hit testing in myClick can read any slot
+            // Every StripCell is created up front, so hit testing in myClick can read any slot
             // without a null check.
             for (int i = 0; i < Cells.Length; i++) {
-                Cells[i] = new Summary();
+                Cells[i] = new StripCell();
                 Levels[i] = 0;
             }
 

@@ -7,7 +7,7 @@ using Text;
 
 namespace App.Choices
 {
-    public class Summary
+    public class StripCell
     {
         public int Total;
         public int Step;
@@ -66,7 +66,7 @@ namespace App.Choices
                     return null;
                 }
 
-                if (StringOperation(ref BReader, 4) != StringTable.GetString339())
+                if (ReadString(ref BReader, 4) != StringTable.GetString339())
                 {
                     error = StringTable.GetString340();
                     if (BReader != null)
@@ -77,9 +77,9 @@ namespace App.Choices
                 }
 
                 // The RIFF size field is read and ignored.
-                IntegerOperation(ref BReader, 4);
+                ReadInteger(ref BReader, 4);
                 // The eight bytes cover the wave tag and the format chunk id together.
-                if (StringOperation(ref BReader, 8) != StringTable.GetString341())
+                if (ReadString(ref BReader, 8) != StringTable.GetString341())
                 {
                     if (BReader != null)
                     {
@@ -88,9 +88,9 @@ namespace App.Choices
                     error = StringTable.GetString342();
                     return null;
                 }
-                int FormatLength = IntegerOperation(ref BReader, 4);
+                int FormatLength = ReadInteger(ref BReader, 4);
                 // Format 1 is uncompressed PCM; anything else is refused.
-                if (IntegerOperation(ref BReader, 2) != 1)
+                if (ReadInteger(ref BReader, 2) != 1)
                 {
                     if (BReader != null)
                     {
@@ -100,7 +100,7 @@ namespace App.Choices
                     return null;
                 }
 
-                int Channels = IntegerOperation(ref BReader, 2);
+                int Channels = ReadInteger(ref BReader, 2);
                 if (Channels <= 0)
                 {
                     if (BReader != null)
@@ -118,10 +118,10 @@ namespace App.Choices
                     error = StringTable.GetString345() + Channels.ToString() + StringTable.GetString346();
                 }
 
-                int SampleRate = IntegerOperation(ref BReader,4);
-                IntegerOperation(ref BReader,4);
-                IntegerOperation(ref BReader,2);
-                int Bits = IntegerOperation(ref BReader,2);
+                int SampleRate = ReadInteger(ref BReader,4);
+                ReadInteger(ref BReader,4);
+                ReadInteger(ref BReader,2);
+                int Bits = ReadInteger(ref BReader,2);
                 // The fields above fill 16 bytes; a longer format chunk, e.g. 18 bytes with its
                 // extension size, has the rest skipped.
                 for (int i = 16; i < FormatLength; i++)
@@ -135,7 +135,7 @@ namespace App.Choices
                 // chunks the file is refused.
                 while (!EndF)
                 {
-                    if (StringOperation(ref BReader, 4) == StringTable.GetString347())
+                    if (ReadString(ref BReader, 4) == StringTable.GetString347())
                     {
                         EndF = true;
                     }
@@ -151,7 +151,7 @@ namespace App.Choices
                             }
                             return null;
                         }
-                        int BlockLength = IntegerOperation(ref BReader, 4);
+                        int BlockLength = ReadInteger(ref BReader, 4);
                         for (int i = 0; i < BlockLength; i++)
                         {
                             BReader.ReadByte();
@@ -159,7 +159,7 @@ namespace App.Choices
                     }
                 }
 
-                int DataSize = IntegerOperation(ref BReader, 4);
+                int DataSize = ReadInteger(ref BReader, 4);
                 
                 newWave.BitsPerSample = Bits;
                 newWave.SampleRate = SampleRate;
@@ -249,7 +249,7 @@ namespace App.Choices
         /// Reads R bytes as a little-endian integer: the first loop builds it big-endian, the
         /// second reverses the byte order. Bytes 0x44 0xAC 0x00 0x00 give 44100.
         /// </summary>
-        private int IntegerOperation(ref BinaryReader BRl, int R)
+        private int ReadInteger(ref BinaryReader BRl, int R)
         {
             int Sample = 0;
             int Temp = 0;
@@ -283,7 +283,7 @@ namespace App.Choices
         /// <summary>
         /// Each byte becomes one char, so ids compare as plain ASCII.
         /// </summary>
-        private string StringOperation(ref BinaryReader BRl, int R)
+        private string ReadString(ref BinaryReader BRl, int R)
         {
             StringBuilder SB = new StringBuilder();
 
