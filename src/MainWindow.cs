@@ -794,33 +794,33 @@ namespace App.Choices
         {
         }
 
-        private void SaveBank(string path, string variant, string ext)
+        private void WriteBankImage(string path, string variant, string ext)
         {
             try
             {
-                List<ushort> list = new List<ushort>();
-                List<byte> list2 = new List<byte>();
-                // The leading 0 shifts the list by one, so list[i + 1] holds the sample count of
-                // region i. The offset loop below depends on that shift.
-                list.Add((ushort)0);
+                List<ushort> regionLengths = new List<ushort>();
+                List<byte> audioData = new List<byte>();
+                // The leading 0 shifts the list by one, so regionLengths[i + 1] holds the sample count
+                // of region i. The offset loop below depends on that shift.
+                regionLengths.Add(0);
                 for (int i = 0; i < this.regionList.Items.Count; i++)
                 {
                     SampleTrack region = (SampleTrack)regionList.Items[i];
-                    list.Add((ushort)region.Samples.Count);
-                    list2.AddRange(region.ToByteSamples());
+                    regionLengths.Add((ushort)region.Samples.Count);
+                    audioData.AddRange(region.ToByteSamples());
                 }
-                List<byte> list3 = new List<byte>();
+                List<byte> image = new List<byte>();
                 // Four fixed header bytes and then the record count byte. This makes the 5 that
                 // the DataOffset calculation starts from.
-                list3.Add(72);
-                list3.Add(71);
-                list3.Add(86);
-                list3.Add(49);
-                list3.Add((byte)this.sampleList.Items.Count);
+                image.Add(72);
+                image.Add(71);
+                image.Add(86);
+                image.Add(49);
+                image.Add((byte)this.sampleList.Items.Count);
                 for (int i2 = 0; i2 < this.sampleList.Items.Count; i2++)
                 {
                     WaveSample v2 = (WaveSample)sampleList.Items[i2];
-                    // DataOffset is the byte position of this sample's audio within list3: 5
+                    // DataOffset is the byte position of this sample's audio within image: 5
                     // header bytes, then one record per sample, then the audio of every earlier
                     // region, plus StartOffset. The record size is taken as this sample's RecordSize
                     // times the record count. For example, with 2 records of RecordSize 12, region
@@ -829,13 +829,13 @@ namespace App.Choices
                     ushort num3 = (ushort)(5 + (ushort)v2.RecordSize * sampleList.Items.Count);
                     for (int i3 = 0; i3 < v2.WaveIndex; i3++)
                     {
-                        num3 += list[i3 + 1];
+                        num3 += regionLengths[i3 + 1];
                     }
                     num3 += v2.StartOffset;
                     v2.DataOffset = num3;
-                    list3.AddRange(v2.ToByteArray());
+                    image.AddRange(v2.ToByteArray());
                 }
-                list3.AddRange(list2);
+                image.AddRange(audioData);
                 byte[] array;
                 if (variant.Contains(StringTable.GetString78()))
                 {
@@ -845,15 +845,15 @@ namespace App.Choices
                 {
                     array = SampleBankResources.GetSampleBlob();
                 }
-                // Only the first 234,129 pair in the template counts. list3 overwrites the
+                // Only the first 234,129 pair in the template counts. The image overwrites the
                 // template in place from that point, and the method returns after the first match.
                 for (int i4 = 0; i4 < array.Length - 1; i4++)
                 {
                     if (array[i4] == 234 && array[i4 + 1] == 129)
                     {
-                        for (int i5 = 0; i5 < list3.Count; i5++)
+                        for (int i5 = 0; i5 < image.Count; i5++)
                         {
-                            array[i4 + i5] = list3[i5];
+                            array[i4 + i5] = image[i5];
                         }
                         string userAppDataPath = Application.UserAppDataPath;
                         // The archive is built in the user's app data folder first and then moved
@@ -1280,7 +1280,7 @@ namespace App.Choices
                 try
                 {
                     // An existing file is deleted only when it has the expected extension.
-                    // SaveBank's File.Move needs the target to be absent.
+                    // WriteBankImage's File.Move needs the target to be absent.
                     if (!saveFileDialog.FileName.EndsWith(ext))
                     {
                         MessageBox.Show(StringTable.GetString108());
@@ -1294,8 +1294,8 @@ namespace App.Choices
                     return false;
                 }
             }
-            // True means a path was chosen. SaveBank reports its own failures.
-            SaveBank(saveFileDialog.FileName, variant, ext);
+            // True means a path was chosen. WriteBankImage reports its own failures.
+            WriteBankImage(saveFileDialog.FileName, variant, ext);
             return true;
         }
 
